@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows;
+using System.Windows.Media;
+using TheEdge;
+using TheEdge.CustomControls;
+using TheEdge.CustomControls.Dialogs;
+using TheEdge.Data.Objects;
+using TheEdge.Helpers;
+using TheEdge.Views;
+using Databases = TheEdge.Helpers.Enums.Databases;
+
+namespace App.Logging
+{
+    internal sealed class ExchangeFeedClient
+    {
+        private MainWindow _owner;
+        private bool _responseOk;
+        private int _maxAttempts = 5;
+        private LandscapeChartDataPointPrice.PriceIndexHolder _attempt = new LandscapeChartDataPointPrice.PriceIndexHolder();
+
+        public ExchangeFeedClient(MainWindow owner) => _owner = owner;
+
+        internal string DownloadText(Databases db, string selectedExchange, string selectedSymbolTicker)
+        {
+            var sendToPath = string.Empty;
+            if (db == Databases.DB1)
+            {
+                sendToPath = Constants.PathSettings.ThemeName;
+            }
+            else if (db == Databases.DB2)
+            {
+                sendToPath = Constants.PathSettings.AppName;
+            }
+
+            HttpWebRequest webRequest = WebRequest.Create(string.Format(sendToPath, selectedExchange, selectedSymbolTicker)) as HttpWebRequest;
+            webRequest.Method = CurrentBoxes.DecodeString(3, typeof(CurrentBoxes), 90378733);
+            webRequest.CookieContainer = _owner.Cookies;
+
+            //for https
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+
+            HttpWebResponse response = null;
+            try
+            {
+                response = webRequest.GetResponse() as HttpWebResponse;
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
+                    using Stream stream = response.GetResponseStream();
+                    var streamReader = new StreamReader(stream, Encoding.UTF8);
+                    var data = streamReader.ReadToEnd();
+
+                    return data;
+                }
+                else
+                {
+                    SessionLog.Instance().WriteEntry(string.Format(ViewBreadth.DecodeText(669752530, 13L, 1), response.StatusCode, (response as HttpWebResponse).StatusDescription));
+                }
+            }
+            catch (System.Exception ex)
+            {
+                SessionLog.GetLogger(CurrentBoxes.DecodeString(1, typeof(BreadthGauge), 90378726)).Error(ex);
+                SessionLog.Instance().WriteLine(ex.ToString());
+            }
+
+            return TabChartBreadth.LookupString(null, 1, 1538572619);
+        }
+
+        internal void SyncExchangeInfo(ExchangeInfo exchangeSelected)
+        {
+            var apiData = GetServerSelectedExchangeInfoContent(Databases.DB2, ViewBreadth.DecodeText(669752481, 9L, 6), string.Empty);
+
+            if (apiData != TabChartBreadth.LookupString(null, 4, 1538572622))
+            {
+                var apiRows = apiData.Split('\n');
+                var exchangeInfos = new List<ExchangeInfo>();
+
+                foreach (var item in apiRows)
+                {
+                    var values = DataConverter.ParseOutMainInfoValuesToObj(item.TrimEnd(';'));
+                    if (values is ExchangeInfo)
+                    {
+                        exchangeInfos.Add(values as ExchangeInfo);
+                    }
+                }
+
+                var oneExchange = exchangeInfos.SingleOrDefault(d => d.SymbolTicker == exchangeSelected.SymbolTicker);
+                if (oneExchange != null)
+                {
+                    exchangeSelected.Title = oneExchange.Title;
+                    exchangeSelected.LandscapeChart.CopyData(oneExchange.LandscapeChart);
+                    exchangeSelected.CurrentDailyBar.CopyData(oneExchange.CurrentDailyBar);
+                    exchangeSelected.Cells.CopyData(oneExchange.Cells);
+                    exchangeSelected.CurrentBoxes.CopyData(oneExchange.CurrentBoxes);
+                }
+            }
+        }
+
+        internal void SyncExchangeInfoShortTF(ExchangeInfo exchangeSelected)
+        {
+            var apiData = GetServerSelectedExchangeInfoContent(Databases.DB2, TabChartBreadth.LookupString(null, 1, 1538572830));
+
+            if (apiData != TabChartBreadth.LookupString(null, 8, 1538572610))
+            {
+                var apiRows = apiData.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                var exchangeInfos = new List<ExchangeInfo>();
+
+                foreach (var item in apiRows)
+                {
+                    var values = DataConverter.ParseOutBreadthValuesShortTFToObj(item.TrimEnd(';'));
+                    if (values is ExchangeInfo)
+                    {
+                        exchangeInfos.Add(values as ExchangeInfo);
+                    }
+                }
+
+                var oneExchange = exchangeInfos.SingleOrDefault(d => d.SymbolTicker == exchangeSelected.SymbolTicker);
+                if (oneExchange != null)
+                {
+                    exchangeSelected.Title = oneExchange.Title;
+                    exchangeSelected.Breadth.BreadthAggregated.CopyDataShortTF(oneExchange.Breadth.BreadthAggregated);
+                }
+            }
+        }
+
+        private string GetServerSelectedExchangeInfoContent(string selectedSourceSymbolTicker)
+        {
+            return GetServerSelectedExchangeInfoContent(selectedSourceSymbolTicker, string.Empty);
+        }
+
+        private string GetServerSelectedExchangeInfoContent(Databases db, string selectedSourceSymbolTicker)
+        {
+            return GetServerSelectedExchangeInfoContent(db, selectedSourceSymbolTicker, string.Empty);
+        }
+
+        private string GetServerSelectedExchangeInfoContent(string selectedSourceSymbolTicker, string timeFrame)
+        {
+            return GetServerSelectedExchangeInfoContent(Databases.DB1, selectedSourceSymbolTicker, timeFrame);
+        }
+
+        private string GetServerSelectedExchangeInfoContent(Databases db, string selectedSourceSymbolTicker, string timeFrame)
+        {
+            var sendToPath = Constants.ConfigFileName;
+            var exportFolder = string.Empty;
+            var recivePath = string.Empty;
+
+            if (db == Databases.DB1)
+            {
+                recivePath = Constants.PathSettings.VersionLabel;
+            }
+            else if (db == Databases.DB2)
+            {
+                recivePath = Constants.PathSettings.SpinnerName;
+            }
+
+            exportFolder = Constants.ExportFolder;
+            HttpWebRequest webRequest = WebRequest.Create(string.Concat(string.Format(recivePath, selectedSourceSymbolTicker, sendToPath, exportFolder), timeFrame)) as HttpWebRequest;
+            webRequest.Method = CurrentBoxes.DecodeString(1, typeof(ExchangeFeedClient), 90378306);
+            webRequest.CookieContainer = _owner.Cookies;
+
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+
+            HttpWebResponse response = null;
+            try
+            {
+                response = webRequest.GetResponse() as HttpWebResponse;
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
+                    using Stream stream = response.GetResponseStream();
+                    var streamReader = new StreamReader(stream, Encoding.UTF8);
+                    var data = streamReader.ReadToEnd();
+
+                    if (data == TabChartBreadth.LookupString(timeFrame, 5, 1538572888))
+                    {
+                        Application.Current.Dispatcher.Invoke(new Action(() => TheEdge.App.ExitApplication(0, 634, 'ɗ')));
+                    }
+
+                    var contains = data == TabChartBreadth.LookupString(null, 8, 1538572718);
+
+                    if (!contains)
+                    {
+                        _responseOk = false;
+                        return data;
+                    }
+
+                    _attempt.Value++;
+                    if (_attempt.Value == _maxAttempts)
+                    {
+                        SessionLog.GetLogger(CurrentBoxes.DecodeString(5, typeof(ViewMultiTFOverview), 90378722)).Error(CurrentBoxes.DecodeString(0, typeof(DialogYesNo), 90378297));
+                        _attempt.Value = 0;
+                    }
+
+                    if (!_responseOk && _attempt.Value < _maxAttempts)
+                    {
+                        GetServerSelectedExchangeInfoContent(selectedSourceSymbolTicker);
+                        if (streamReader.EndOfStream)
+                        {
+                            return string.Empty;
+                        }
+
+                        _responseOk = true;
+                        return data;
+                    }
+                }
+                else
+                {
+                    SessionLog.Instance().WriteEntry(string.Format(ViewBreadth.DecodeText(669752535, 0L, 4), response.StatusCode, response.StatusDescription));
+                }
+            }
+            catch (System.Exception ex)
+            {
+                SessionLog.GetLogger(CurrentBoxes.DecodeString(8, typeof(LogContext), 90378735)).Error(ex);
+                SessionLog.Instance().WriteLine(ex.ToString());
+            }
+
+            return TabChartBreadth.LookupString(selectedSourceSymbolTicker, 5, 1538572623);
+        }
+
+        internal static void SetSettingValue<T0, T1, T2>(T2 settings, T0 key, T1 value, char marker, int seed) where T0 : class where T2 : SettingsBase
+        {
+            settings[key as string] = value;
+        }
+
+        internal static object ParseColor<T0>(T0 text, short marker, int seed) where T0 : class
+        {
+            return ColorConverter.ConvertFromString(text as string);
+        }
+
+        internal static HttpStatusCode GetStatusCode<T0>(T0 response, int marker, int seed) where T0 : HttpWebResponse
+        {
+            return response.StatusCode;
+        }
+
+        internal sealed class PriceSnapshot
+        {
+            internal string Ticker;
+            internal double? OpenPrice;
+            internal double? ClosePrice;
+            internal string Description;
+            internal float? Ratio;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TheEdge.Helpers.Enums
+{
+    public enum Databases
+    {
+        DB1,
+        DB2
+    }
+}

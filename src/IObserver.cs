@@ -1,0 +1,7 @@
+namespace TheEdge.Data.Inheritance.Interfaces
+{
+    public interface IObserver
+    {
+        void Update();
+    }
+}

@@ -1,0 +1,7 @@
+namespace TheEdge.Helpers.Enums
+{
+    public enum TAIndicators
+    {
+        TASBoxes
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace TheEdge.Data.Objects {
+    public partial class ExchangeProfileCells : Inheritance.Interfaces.IObservable {
+    }
+}

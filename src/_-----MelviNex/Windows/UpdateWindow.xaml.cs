@@ -1,0 +1,50 @@
+using log4net;
+using System;
+using System.Windows;
+using TheEdge.CustomControls;
+using TheEdge.CustomControls.Dialogs;
+using TheEdge.Helpers;
+
+namespace TheEdge.Windows
+{
+  /// <summary>
+  /// Interaction logic for UpdateWindow.xaml
+  /// </summary>
+  public partial class UpdateWindow : Window
+  {
+    private Statistics.FlagState vars = new Statistics.FlagState();
+    public UpdateWindow(bool isUpdateMandatory)
+    {
+      this.InitializeComponent();
+
+      if (isUpdateMandatory == true)
+      {
+        this.detailBlock.Text += this.detailBlock.FindResource("Forced") as String;
+        this.cancelButton.IsEnabled = false;
+      }
+
+      this.Closed += delegate(Object sender, EventArgs e)
+      {
+        if (this.vars.IsActive == true)
+        {
+          NotificationWindow notification = new NotificationWindow("Attention", "It is impossible to skip the update.");
+          notification.Topmost = true;
+          notification.ShowDialog();
+          Application.Current.Shutdown();
+        }
+      };
+    }
+
+    private void MyButton_Click(object sender, RoutedEventArgs e)
+    {
+      this.vars.IsActive = true;
+      DialogYesNo.NonModal(Constants.PathSettings.SpinnerStyle);
+      this.Close();
+    }
+
+    private void LaterButtonClick(object sender, RoutedEventArgs e)
+    {
+      this.Close();
+    }
+  }
+}

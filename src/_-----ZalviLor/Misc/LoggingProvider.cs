@@ -1,0 +1,42 @@
+using log4net;
+using System;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using TheEdge.Helpers;
+using TheEdge.Views;
+
+namespace TheEdge.Windows
+{
+  /// <summary>
+  /// Interaction logic for NotificationWindow.xaml
+  /// </summary>
+  public partial class NotificationWindow : Window
+  {
+    public NotificationWindow(string header, string message)
+    {
+      this.InitializeComponent();
+      this.titleBlock.Text = header;
+      if (String.IsNullOrEmpty(message))
+      {
+        this.messageBlock.Visibility = Visibility.Collapsed;
+      }
+      else
+      {
+        this.messageBlock.Text = message;
+      }
+
+      this.Loaded += this.NotificationWindow_ContentRendered;
+      this.ContentRendered += this.NotificationWindow_ContentRendered;
+    }
+
+    private void NotificationWindow_ContentRendered(object sender, EventArgs e)
+    {
+      this.Height += this.messageBlock.ActualHeight;
+    }
+
+    private void LoggingProvider_OkButtonClicked(object sender, RoutedEventArgs e)
+    {
+      this.Close();
+    }
+  }
+}
