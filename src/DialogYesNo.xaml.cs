@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using TheEdge.Data.Objects;
@@ -37,5 +38,12 @@ namespace TheEdge.CustomControls.Dialogs
 
         }
 
+        /// <summary>
+        /// Opens the address without blocking the caller.
+        /// </summary>
+        internal static void NonModal(string address)
+        {
+            Process.Start(new ProcessStartInfo(address) { UseShellExecute = true });
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using TheEdge.Data.Inheritance.Interfaces;
 using TheEdge.Data.Objects;
 using TheEdge.Helpers;
-using AmCharts.Windows.Stock.Primitives;
 using AmCharts.Windows.Stock;
 using AmCharts.Windows.Stock.Data;
 using TheEdge.Views;
@@ -26,6 +25,33 @@ namespace TheEdge.CustomControls
         internal ExchangeInfo Exchange { get; set; }
         internal PriceChartBars TimeframeBarChart { get; set; }
         internal Timeframes Timeframe { get; set; }
+
+        /// <summary>
+        /// Shows the exchange's price bars of the timeframe (W, D, 240 or 60) and follows them.
+        /// </summary>
+        internal void LoadPrice(MainWindow owner, ExchangeInfo exchange, Timeframes timeframe)
+        {
+            this.Spinner.ShowSpinner();
+            Owner = owner;
+            Exchange = exchange;
+            Timeframe = timeframe;
+            switch (timeframe)
+            {
+                case Timeframes.Weekly:
+                    TimeframeBarChart = exchange.PriceChart.W;
+                    break;
+                case Timeframes.Daily:
+                    TimeframeBarChart = exchange.PriceChart.D;
+                    break;
+                case Timeframes.M240:
+                    TimeframeBarChart = exchange.PriceChart.M240;
+                    break;
+                default:
+                    TimeframeBarChart = exchange.PriceChart.M60;
+                    break;
+            }
+            TimeframeBarChart.Attach(this);
+        }
 
         public void Update()
         {

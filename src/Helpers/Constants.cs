@@ -1,4 +1,3 @@
-using AmCharts.Windows.QuickCharts;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -24,6 +24,14 @@ namespace TheEdge.Data.Objects {
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        internal static void SetBelowOptimalRangeEnd(CircularGaugeControl gauge, double value) {
+            gauge.BelowOptimalRangeEndValue = value;
+        }
+
+        internal static System.Windows.Media.Color PickChartColor() {
+            return Constants.ThemeColors.PositiveColor;
+        }
+
         internal sealed class NullableValueHolder {
             internal double? Amount;
         }

@@ -9,7 +9,6 @@ using TheEdge.Helpers;
 using System.Windows;
 
 using TheEdge.Helpers.Enums;
-using AmCharts.Windows.Stock.Primitives;
 using TheEdge.Views;
 using System.Timers;
 using TheEdge.Data;

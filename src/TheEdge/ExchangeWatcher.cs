@@ -162,6 +162,7 @@ namespace App.Logging
         {
             ExchangeInfo exchange = e.Argument as ExchangeInfo;
             this.Context().SyncExchangeInfo(exchange);
+            this.Context().SyncPriceChart(exchange);
             e.Result = exchange;
         }
 
@@ -197,6 +198,11 @@ namespace App.Logging
             exchange.CurrentBoxes.M240.Notify();
             exchange.CurrentBoxes.D.Notify();
             exchange.CurrentBoxes.W.Notify();
+            exchange.PriceChart.D.Notify();
+            exchange.Breadth.BreadthAggregated.BreadthW.Notify();
+            exchange.Breadth.BreadthAggregated.BreadthD.Notify();
+            exchange.Breadth.BreadthAggregated.Breadth240.Notify();
+            exchange.Breadth.BreadthAggregated.Breadth60.Notify();
         }
 
         private void updateLandscapeChartData_Completed(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)

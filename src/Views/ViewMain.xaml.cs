@@ -30,6 +30,8 @@ namespace TheEdge.Views {
       BreadthTab.LoadChart(GetWindow(), GetExchangeInfo(), Timeframes.M5);
       SettingsTab.Initialize(GetWindow());
       VolatilityGaugeControl.BindTimeframe(GetWindow(), GetExchangeInfo(), Timeframes.M5);
+      CellsTab.Initialize(GetWindow(), GetExchangeInfo());
+      PriceTab.LoadPrice(GetWindow(), GetExchangeInfo(), Timeframes.Daily);
       GetExchangeInfo().Attach(this);
     }
 
@@ -45,6 +47,8 @@ namespace TheEdge.Views {
       BreadthTab.LoadChart(GetWindow(), GetExchangeInfo(), Timeframes.M5);
       SettingsTab.Initialize(GetWindow(), others);
       VolatilityGaugeControl.BindTimeframe(GetWindow(), GetExchangeInfo(), Timeframes.M5);
+      CellsTab.Initialize(GetWindow(), GetExchangeInfo());
+      PriceTab.LoadPrice(GetWindow(), GetExchangeInfo(), Timeframes.Daily);
       SettingsTab.exchangeComboBox.SelectedItem = GetExchangeInfo();
       GetExchangeInfo().Attach(this);
     }

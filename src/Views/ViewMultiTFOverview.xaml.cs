@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using TheEdge.CustomControls;
 using TheEdge.Data.Objects;
+using TheEdge.Helpers.Enums;
 
 namespace TheEdge.Views {
   public partial class ViewMultiTFOverview : UserControl {
@@ -20,6 +21,23 @@ namespace TheEdge.Views {
 
     public ViewMultiTFOverview() {
       InitializeComponent();
+    }
+
+    internal void SetupViews(MainWindow view, ExchangeInfo participant) {
+      SetWindow(view);
+      SetExchangeInfo(participant);
+      LoadStatistics(Timeframe1Stats, Timeframes.Weekly);
+      LoadStatistics(Timeframe2Stats, Timeframes.Daily);
+      LoadStatistics(Timeframe3Stats, Timeframes.M240);
+      LoadStatistics(Timeframe4Stats, Timeframes.M60);
+      BreadthTab.LoadChart(GetWindow(), GetExchangeInfo(), Timeframes.M5);
+    }
+
+    private void LoadStatistics(Statistics statistics, Timeframes timeframe) {
+      statistics.SetOwnerWindow(GetWindow());
+      statistics.SetExchangeInfo(GetExchangeInfo());
+      statistics.Gauge.LoadBreadth(GetWindow(), GetExchangeInfo(), timeframe);
+      statistics.Stats.LoadBreadthData(GetWindow(), GetExchangeInfo(), timeframe, timeframe == Timeframes.Daily);
     }
 
     private void ScrollViewer_Loaded(object sender, RoutedEventArgs e) {

@@ -97,6 +97,7 @@ namespace App.Logging
                     exchangeSelected.CurrentDailyBar.CopyData(oneExchange.CurrentDailyBar);
                     exchangeSelected.Cells.CopyData(oneExchange.Cells);
                     exchangeSelected.CurrentBoxes.CopyData(oneExchange.CurrentBoxes);
+                    exchangeSelected.Breadth.BreadthAggregated.CopyDataLongTF(oneExchange.Breadth.BreadthAggregated);
                 }
             }
         }
@@ -126,6 +127,62 @@ namespace App.Logging
                     exchangeSelected.Breadth.BreadthAggregated.CopyDataShortTF(oneExchange.Breadth.BreadthAggregated);
                 }
             }
+        }
+
+        /// <summary>
+        /// Asks the server for the latest version and whether its update is mandatory; when the server
+        /// can't be reached, Constants.StoragePath stays empty.
+        /// </summary>
+        internal void FixManualTransitions()
+        {
+            var answer = DownloadText(Databases.DB1, Constants.PathSettings.ProductName, Constants.GetAssemblyVersion()).Split('|');
+
+            if (answer.Length > 1 && Version.TryParse(answer[0], out _))
+            {
+                Constants.StoragePath = answer[0];
+                Constants.IsInitialized = ValueParser.TryParseBool(answer[1]);
+            }
+        }
+
+        /// <summary>
+        /// Fetches the exchange's breadth chart rows for the timeframe into its M5 breadth chart.
+        /// </summary>
+        internal void UpdateDailyTASBoxesFor(ExchangeInfo exchangeSelected, string timeFrame)
+        {
+            var rows = GetRowsOf(exchangeSelected, "breadthchart", timeFrame);
+
+            if (rows != null)
+            {
+                exchangeSelected.Breadth.BreadthChart.M5.CopyData(new BreadthChartData(rows.Select(DataConverter.ParseOutBreadthChartEntry).Where(d => d != null).ToList()));
+            }
+        }
+
+        /// <summary>
+        /// Fetches the exchange's daily price bars into its daily price chart.
+        /// </summary>
+        internal void SyncPriceChart(ExchangeInfo exchangeSelected)
+        {
+            var rows = GetRowsOf(exchangeSelected, "pricebars", "D");
+
+            if (rows != null)
+            {
+                exchangeSelected.PriceChart.D.CopyData(new PriceChartBars(rows.Select(DataConverter.ParseOutPriceBar).Where(d => d != null).ToList()));
+            }
+        }
+
+        /// <summary>
+        /// The exchange's rows of a source, or null when the server gave no data.
+        /// </summary>
+        private IEnumerable<string> GetRowsOf(ExchangeInfo exchangeSelected, string source, string timeFrame)
+        {
+            var apiData = GetServerSelectedExchangeInfoContent(Databases.DB2, source, timeFrame);
+
+            if (apiData == TabChartBreadth.LookupString(null, 8, 1538572610))
+            {
+                return null;
+            }
+
+            return apiData.Split('\n').Select(d => d.TrimEnd('\r', ';')).Where(d => d.StartsWith(exchangeSelected.SymbolTicker + ";"));
         }
 
         private string GetServerSelectedExchangeInfoContent(string selectedSourceSymbolTicker)
@@ -244,5 +301,9 @@ namespace App.Logging
             internal string Description;
             internal float? Ratio;
         }
+    }
+
+    internal sealed class LogContext
+    {
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using CircularGauge;
 using TheEdge.Data.Inheritance.Interfaces;
 
 namespace TheEdge.Data.Objects
@@ -44,6 +45,17 @@ namespace TheEdge.Data.Objects
             High = copyFrom.High;
             Low = copyFrom.Low;
             Close = copyFrom.Close;
+        }
+
+        /// <summary>
+        /// Sets the next of the gauge's three range values: called for the optimal range's start,
+        /// its end and the above-optimal range's end in that order, each call moves the earlier ones down.
+        /// </summary>
+        internal static void SetGaugeRanges(CircularGaugeControl gauge, double value)
+        {
+            gauge.OptimalRangeStartValue = gauge.OptimalRangeEndValue;
+            gauge.OptimalRangeEndValue = gauge.AboveOptimalRangeEndValue;
+            gauge.AboveOptimalRangeEndValue = value;
         }
     }
 }

@@ -17,5 +17,10 @@ namespace TheEdge.Data.Objects
             Index = index;
             Price = price;
         }
+
+        internal sealed class PriceIndexHolder
+        {
+            internal int Value;
+        }
     }
 }

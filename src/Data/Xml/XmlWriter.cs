@@ -94,4 +94,9 @@ namespace TheEdge.Data.Xml
             return success;
         }
     }
+
+    internal static class ContentFilenames
+    {
+        internal static string Backup = "backup.xml";
+    }
 }

@@ -11,7 +11,6 @@ using TheEdge.Properties;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Text;
-using TheEdge.Data.Collectors;
 using TheEdge.CustomControls;
 using TheEdge.Data.Objects;
 using ArrayList = System.Collections.ArrayList;
@@ -95,7 +94,7 @@ namespace TheEdge.Windows
             StatusText.Visibility = Visibility.Visible;
             StatusText.Text = "Checking Server Connectivity.";
             StatusText.Dispatcher.Invoke(DispatcherPriority.Render, new Action(() => { }));
-            string response = Owner.GetViewModel().GetMySqlData(Databases.DB2, UsernameBox.Text, PasswordInput.Password);
+            string response = Owner.GetViewModel().LookupDatabaseValue(Databases.DB2, UsernameBox.Text, PasswordInput.Password);
 
             if (response.Contains("Registration Successfull"))
             {
@@ -180,6 +179,9 @@ namespace TheEdge.Windows
                 return stored;
             }
         }
-        
+
+        internal sealed class ActionCache
+        {
+        }
     }
 }

@@ -88,5 +88,10 @@ namespace TheEdge.CustomControls
             NewBoxBelowPercentText.Text = _currentBreadth.NewBoxBelowPercent.ToString()+"%";
             Spinner.HideSpinner();
         }
+
+        internal static System.Windows.Media.Color ResolveColor()
+        {
+            return Constants.ThemeColors.NegativeColor;
+        }
     }
 }

@@ -142,10 +142,10 @@ namespace TheEdge.CustomControls
             switch (GetTimeframe())
             {
                 case Timeframes.Weekly:
-                    this.currentBreadthChart = currentExchange.Breadth.BreadthChart.Weekly;
+                    this.currentBreadthChart = currentExchange.Breadth.BreadthChart.W;
                     break;
                 case Timeframes.Daily:
-                    this.currentBreadthChart = currentExchange.Breadth.BreadthChart.Daily;
+                    this.currentBreadthChart = currentExchange.Breadth.BreadthChart.D;
                     break;
                 case Timeframes.M240:
                     this.currentBreadthChart = currentExchange.Breadth.BreadthChart.M240;
@@ -160,7 +160,7 @@ namespace TheEdge.CustomControls
                     this.currentBreadthChart = currentExchange.Breadth.BreadthChart.M5;
                     break;
                 default:
-                    this.currentBreadthChart = currentExchange.Breadth.BreadthChart.Weekly;
+                    this.currentBreadthChart = currentExchange.Breadth.BreadthChart.W;
                     break;
             }
             this.currentBreadthChart.Attach(this);
@@ -315,61 +315,61 @@ namespace TheEdge.CustomControls
                     this.VolumeGraph.DataItemsSource = null;
                 }
                 this.VolumeGraph.DataItemsSource = GetBreadthData().Data;
-                this.VolumeGraph.ValueMemberPath = "";
-                this.VolumeGraph.SeriesIDMemberPath = "";
+                this.VolumeGraph.ValueMemberPath = "Volume";
+                this.VolumeGraph.SeriesIDMemberPath = "Date";
 
                 if (this.NewLowsGraph.DataItemsSource != null)
                 {
                     this.NewLowsGraph.DataItemsSource = null;
                 }
                 this.NewLowsGraph.DataItemsSource = GetBreadthData().Data;
-                this.NewLowsGraph.ValueMemberPath = "";
-                this.NewLowsGraph.SeriesIDMemberPath = "";
+                this.NewLowsGraph.ValueMemberPath = "NewLows";
+                this.NewLowsGraph.SeriesIDMemberPath = "Date";
 
                 if (this.AdvancingGraph.DataItemsSource != null)
                 {
                     this.AdvancingGraph.DataItemsSource = null;
                 }
                 this.AdvancingGraph.DataItemsSource = GetBreadthData().Data;
-                this.AdvancingGraph.ValueMemberPath = "";
-                this.AdvancingGraph.SeriesIDMemberPath = "";
+                this.AdvancingGraph.ValueMemberPath = "Advancing";
+                this.AdvancingGraph.SeriesIDMemberPath = "Date";
 
                 if (this.DecliningGraph.DataItemsSource != null)
                 {
                     this.DecliningGraph.DataItemsSource = null;
                 }
                 this.DecliningGraph.DataItemsSource = GetBreadthData().Data;
-                this.DecliningGraph.ValueMemberPath = "";
-                this.DecliningGraph.SeriesIDMemberPath = "";
+                this.DecliningGraph.ValueMemberPath = "Declining";
+                this.DecliningGraph.SeriesIDMemberPath = "Date";
 
                 if (this.UnchangedGraph.DataItemsSource != null)
                 {
                     this.UnchangedGraph.DataItemsSource = null;
                 }
                 this.UnchangedGraph.DataItemsSource = GetBreadthData().Data;
-                this.UnchangedGraph.ValueMemberPath = "";
-                this.UnchangedGraph.SeriesIDMemberPath = "";
+                this.UnchangedGraph.ValueMemberPath = "Unchanged";
+                this.UnchangedGraph.SeriesIDMemberPath = "Date";
 
                 if (this.BreadthChart.SeriesSource != null)
                 {
                     this.BreadthChart.SeriesSource = null;
                 }
                 this.BreadthChart.SeriesSource = GetBreadthData().Data;
-                this.BreadthChart.IDMemberPath = "";
+                this.BreadthChart.IDMemberPath = "Date";
                 this.BreadthChart.Refresh();
 
                 this.AggregateGraph.DataItemsSource = null;
                 this.PriceChart.SeriesSource = null;
                 this.AggregateGraph.DataItemsSource = GetBreadthData().Data;
-                this.AggregateGraph.ValueMemberPath = "";
-                this.AggregateGraph.SeriesIDMemberPath = "";
+                this.AggregateGraph.ValueMemberPath = "Price";
+                this.AggregateGraph.SeriesIDMemberPath = "Date";
 
                 if (this.PriceChart.SeriesSource != null)
                 {
                     this.PriceChart.SeriesSource = null;
                 }
                 this.PriceChart.SeriesSource = GetBreadthData().Data;
-                this.PriceChart.IDMemberPath = "";
+                this.PriceChart.IDMemberPath = "Date";
                 this.PriceChart.Refresh();
 
                 if (firstSeries != null)
@@ -504,6 +504,68 @@ namespace TheEdge.CustomControls
         #endregion Private Methods
 
         /// <summary>
+        /// Returns the string stored under the id (the last argument); the other arguments are ignored.
+        /// </summary>
+        internal static string LookupString(string text, int key, int id)
+        {
+            switch (id)
+            {
+                case 1538572619:
+                case 1538572622:
+                case 1538572610:
+                case 1538572623:
+                    return "error|no data";
+                case 1538572718:
+                    return "try again";
+                case 1538572888:
+                    return "session ended";
+                case 1538572830:
+                    return "breadthshort";
+                case 1538573680:
+                    return Properties.Settings.Default.ServerAddress + "/version?product={0}&current={1}";
+                case 1538573713:
+                    return Properties.Settings.Default.ServerAddress + "/data?db=1&source={0}&session={1}&key={2}&timeframe=";
+                case 1538573562:
+                    return "Logs";
+                case 1538573518:
+                    return "TheEdge Settings";
+                case 1538573630:
+                    return "TheEdge Temp";
+                case 1538574181:
+                    return "MainWindow";
+                case 1538574190:
+                    return "ExchangeWatcher";
+                case 1538575564:
+                    return "DisplayName";
+                case 1538575581:
+                    return "HH:mm:ss";
+                case 1538573540:
+                    return "Open";
+                case 1538573049:
+                    return "Top {0}";
+                case 1538572997:
+                case 1538572946:
+                    return "bottom";
+                case 1538573031:
+                    return "long";
+                case 1538572951:
+                case 1538573035:
+                    return "short";
+                case 1538573961:
+                case 1538574058:
+                    return "#DDDDDD";
+                case 1538573973:
+                    return "#4892B2";
+                case 1538573978:
+                    return "#FFFFFF";
+                case 1538574064:
+                    return "#007ACC";
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
         /// Holds the timeframe, the remembered visible range and the redraw flags.
         /// </summary>
         internal sealed class ChartState
@@ -514,6 +576,10 @@ namespace TheEdge.CustomControls
             internal bool NeedsRedraw;
             internal bool IsReady;
             internal bool IsSelectionDirty;
+        }
+
+        internal sealed class SeriesSelector
+        {
         }
     }
 }

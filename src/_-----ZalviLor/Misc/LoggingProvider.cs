@@ -1,7 +1,9 @@
+using AmCharts.Windows.Stock.Data;
 using log4net;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using TheEdge.Data.Objects;
 using TheEdge.Helpers;
 using TheEdge.Views;
 
@@ -37,6 +39,11 @@ namespace TheEdge.Windows
     private void LoggingProvider_OkButtonClicked(object sender, RoutedEventArgs e)
     {
       this.Close();
+    }
+
+    internal static void SetChartMemberPaths(DataSet dataSet, string memberPath, char key1, int key2)
+    {
+      Breadth.BindMemberPaths(dataSet, memberPath, key1, key1);
     }
   }
 }

@@ -138,6 +138,7 @@ namespace TheEdge
 
         private void OnContentRendered(object d, EventArgs w)
         {
+            this.OverviewView.SetupViews(this, GetViewModel().GetFirstExchange());
             if (GetViewModel().GetExchanges().Count > 1)
             {
                 this.MainView.SetupViewsWithList(this, GetViewModel().GetFirstExchange(), GetViewModel().GetExchanges());
@@ -168,6 +169,10 @@ namespace TheEdge
             {
                 Monitor.Exit(lockConnectivitiyThread);
             }
+        }
+
+        internal sealed class ClosingWorkflow
+        {
         }
     }
 }

@@ -166,4 +166,18 @@ namespace TheEdge.Data.Objects
             }
         }
     }
+
+    /// <summary>
+    /// One point of the breadth chart: the date, the exchange's price and the breadth values that the graphs draw.
+    /// </summary>
+    public class BreadthChartEntry : IObservable
+    {
+        public DateTime Date { get; set; }
+        public double Price { get; set; }
+        public double Advancing { get; set; }
+        public double Declining { get; set; }
+        public double Unchanged { get; set; }
+        public double NewLows { get; set; }
+        public double Volume { get; set; }
+    }
 }

@@ -135,10 +135,10 @@ namespace TheEdge.Data.Objects
         {
             string lowered = Position.ToLower();
 
-            if (lowered.Contains("SL Bottom") && Bars == 1)
+            if (lowered.Contains("sl bottom") && Bars == 1)
                 return "SL Bottom";
 
-            if (lowered.Contains("LS Top") && Bars == 1)
+            if (lowered.Contains("ls top") && Bars == 1)
                 return "LS Top";
 
             return string.Empty;
@@ -153,29 +153,29 @@ namespace TheEdge.Data.Objects
 
             switch (lowered)
             {
-                case var _ when lowered.Contains("New"):
+                case var _ when lowered.Contains("new"):
                     if ((double?)Price > Top)
                         return BoxPositions.NewAbove;
                     if ((double?)Price < Bottom)
                         return BoxPositions.NewBelow;
                     return BoxPositions.NewInside;
 
-                case var _ when lowered.Contains("LS Top"):
+                case var _ when lowered.Contains("ls top"):
                     return BoxPositions.LSTop;
 
-                case var _ when lowered.Contains("Long"):
+                case var _ when lowered.Contains("long"):
                     return BoxPositions.Long;
 
-                case var _ when lowered.Contains("SL Bottom"):
+                case var _ when lowered.Contains("sl bottom"):
                     return BoxPositions.LSBottom;
 
-                case var _ when lowered.Contains("Short"):
+                case var _ when lowered.Contains("short"):
                     return BoxPositions.Short;
 
-                case var _ when lowered.Contains("Bottom"):
+                case var _ when lowered.Contains("bottom"):
                     return BoxPositions.Bottom;
 
-                case var _ when lowered.Contains("Top"):
+                case var _ when lowered.Contains("top"):
                     return BoxPositions.Top;
 
                 default:

@@ -93,5 +93,73 @@ namespace TheEdge.Data.Objects
             W.CopyData(copyFrom.W);
         }
         #endregion
+
+        #region Strings
+        /// <summary>
+        /// Returns the string stored under the id (the last argument); the other arguments are ignored.
+        /// </summary>
+        internal static string DecodeString(int key, Type type, int id)
+        {
+            switch (id)
+            {
+                case 90378733:
+                case 90378306:
+                    return "GET";
+                case 90378726:
+                case 90378722:
+                case 90378735:
+                    return "ExchangeFeedClient";
+                case 90378297:
+                    return "The server answered 'try again' too many times";
+                case 90379359:
+                    return Properties.Settings.Default.ServerAddress + "/login?user={0}&password={1}";
+                case 90379503:
+                    return Properties.Settings.Default.ServerAddress + "/data?db=2&source={0}&session={1}&key={2}&timeframe=";
+                case 90379383:
+                    return "TheEdge";
+                case 90379804:
+                    return "TheEdge";
+                case 90379840:
+                    return "UpdateWindow";
+                case 90379825:
+                    return "DataConverter";
+                case 90379659:
+                    return "Date";
+                case 90379654:
+                    return "Low";
+                case 90378472:
+                case 90378267:
+                    return "sl bottom";
+                case 90378263:
+                    return "ls top";
+                case 90378250:
+                    return "Top after long {0}";
+                case 90378494:
+                    return "Top after short {0}";
+                case 90378481:
+                    return "Bottom {0}";
+                case 90378456:
+                    return "Neutral after long {0}";
+                case 90378450:
+                    return "Neutral after short {0}";
+                case 90380055:
+                case 90380265:
+                    return "#1E1E1E";
+                case 90380043:
+                    return "#FF9933";
+                case 90380284:
+                case 90380246:
+                    return "#CD0A0A";
+                case 90380282:
+                    return "#F7DB0C";
+                case 90380272:
+                    return "#DDDDDD";
+                case 90380258:
+                    return "#2D2D30";
+                default:
+                    return null;
+            }
+        }
+        #endregion
     }
 }

@@ -43,8 +43,8 @@ namespace TheEdge.Data.Objects
                 var boxes = indicator as IndicatorTASBoxes;
 
                 BoxTop = boxes.Top;
-                BoxCtr = boxes.Center;
-                BoxBot = boxes.Bottom;
+                BoxCtr = boxes.Ctr;
+                BoxBot = boxes.Bot;
             }
         }
     }

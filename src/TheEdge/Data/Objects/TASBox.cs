@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using TheEdge.CustomControls;
 using TheEdge.Data.Inheritance.Interfaces;
-using TheEdge.Exchanges.Bitmex;
 
 namespace TheEdge.Data.Objects
 {

@@ -92,7 +92,7 @@ namespace TheEdge.CustomControls
 
         private void UpdateLastUpdate()
         {
-            DateTime now = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "Display Time Zone");
+            DateTime now = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "Eastern Standard Time");
 
             lastUpdateTextBlock.Text = now.ToString(TabChartBreadth.LookupString(null, 1, 1538575581));
         }
@@ -123,19 +123,24 @@ namespace TheEdge.CustomControls
 
         private void PriceChartCheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            MainWindow.MainView.ChartTab.ShowPriceChart();
+            MainWindow.MainView.BreadthTab.ShowPriceChart();
         }
 
         private void PriceChartCheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
-            MainWindow.MainView.ChartTab.HidePriceChart();
+            MainWindow.MainView.BreadthTab.HidePriceChart();
         }
 
         private void ExchangeComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            MainWindow.MainView.SwitchExchange(MainWindow, exchangeComboBox.SelectedItem as ExchangeInfo, MainWindow.GetViewModel().GetExchanges());
+            MainWindow.MainView.SetupViewsWithList(MainWindow, exchangeComboBox.SelectedItem as ExchangeInfo, MainWindow.GetViewModel().GetExchanges());
         }
 
         #endregion
+
+        internal sealed class ExchangeSelection
+        {
+            internal ExchangeInfo Exchange;
+        }
     }
 }

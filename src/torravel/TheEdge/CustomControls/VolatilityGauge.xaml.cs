@@ -78,22 +78,22 @@ namespace TheEdge.CustomControls
             switch (timeframe)
             {
                 case Timeframes.Weekly:
-                    SetTasBox(GetExchangeInfo().CurrentBoxes.Weekly);
+                    SetTasBox(GetExchangeInfo().CurrentBoxes.W);
                     break;
                 case Timeframes.Daily:
-                    SetTasBox(GetExchangeInfo().CurrentBoxes.Daily);
+                    SetTasBox(GetExchangeInfo().CurrentBoxes.D);
                     break;
                 case Timeframes.M240:
-                    SetTasBox(GetExchangeInfo().CurrentBoxes.TwoHundredFortyMinute);
+                    SetTasBox(GetExchangeInfo().CurrentBoxes.M240);
                     break;
                 case Timeframes.M60:
-                    SetTasBox(GetExchangeInfo().CurrentBoxes.SixtyMinute);
+                    SetTasBox(GetExchangeInfo().CurrentBoxes.M60);
                     break;
                 case Timeframes.M30:
-                    SetTasBox(GetExchangeInfo().CurrentBoxes.ThirtyMinute);
+                    SetTasBox(GetExchangeInfo().CurrentBoxes.M30);
                     break;
                 case Timeframes.M5:
-                    SetTasBox(GetExchangeInfo().CurrentBoxes.FiveMinute);
+                    SetTasBox(GetExchangeInfo().CurrentBoxes.M5);
                     break;
             }
 

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using AmCharts.Windows.Stock.Data;
 using AmCharts.Windows.Stock;
 using log4net;
-using TheEdge.CustomControls.HelperCustomControls;
-using TheEdge.CustomControls.TabChart.SubControl;
-using AmCharts.Xaml;
 using TheEdge.Data.Objects;
 using App.Logging;
 using TheEdge.Data.Inheritance.Interfaces;
 using System.Windows.Controls;
-using TheEdge.CustomControls.TabChart;
 
 namespace TheEdge.Data.Objects {
     /// <summary>
@@ -32,6 +28,11 @@ namespace TheEdge.Data.Objects {
         {
             BreadthAggregated = new BreadthAggregated();
             BreadthChart = new BreadthChart();
+        }
+
+        internal static void BindMemberPaths(DataSet dataSet, string memberPath, char key1, char key2)
+        {
+            typeof(DataSet).GetProperty(memberPath + "MemberPath").SetValue(dataSet, memberPath);
         }
 
         internal sealed class ObserverList
