@@ -27,29 +27,15 @@ namespace TheEdge.CustomControls
         internal Timeframes Timeframe { get; set; }
 
         /// <summary>
-        /// Shows the exchange's price bars of the timeframe (W, D, 240 or 60) and follows them.
+        /// Shows the exchange's price bars of one timeframe and follows them.
         /// </summary>
-        internal void LoadPrice(MainWindow owner, ExchangeInfo exchange, Timeframes timeframe)
+        internal void LoadPrice(MainWindow owner, ExchangeInfo exchange, Timeframes timeframe, PriceChartBars bars)
         {
             this.Spinner.ShowSpinner();
             Owner = owner;
             Exchange = exchange;
             Timeframe = timeframe;
-            switch (timeframe)
-            {
-                case Timeframes.Weekly:
-                    TimeframeBarChart = exchange.PriceChart.W;
-                    break;
-                case Timeframes.Daily:
-                    TimeframeBarChart = exchange.PriceChart.D;
-                    break;
-                case Timeframes.M240:
-                    TimeframeBarChart = exchange.PriceChart.M240;
-                    break;
-                default:
-                    TimeframeBarChart = exchange.PriceChart.M60;
-                    break;
-            }
+            TimeframeBarChart = bars;
             TimeframeBarChart.Attach(this);
         }
 

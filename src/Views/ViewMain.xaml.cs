@@ -31,7 +31,7 @@ namespace TheEdge.Views {
       SettingsTab.Initialize(GetWindow());
       VolatilityGaugeControl.BindTimeframe(GetWindow(), GetExchangeInfo(), Timeframes.M5);
       CellsTab.Initialize(GetWindow(), GetExchangeInfo());
-      PriceTab.LoadPrice(GetWindow(), GetExchangeInfo(), Timeframes.Daily);
+      PriceTab.LoadPrice(GetWindow(), GetExchangeInfo(), Timeframes.Daily, GetExchangeInfo().PriceChart.D);
       GetExchangeInfo().Attach(this);
     }
 
@@ -48,7 +48,7 @@ namespace TheEdge.Views {
       SettingsTab.Initialize(GetWindow(), others);
       VolatilityGaugeControl.BindTimeframe(GetWindow(), GetExchangeInfo(), Timeframes.M5);
       CellsTab.Initialize(GetWindow(), GetExchangeInfo());
-      PriceTab.LoadPrice(GetWindow(), GetExchangeInfo(), Timeframes.Daily);
+      PriceTab.LoadPrice(GetWindow(), GetExchangeInfo(), Timeframes.Daily, GetExchangeInfo().PriceChart.D);
       SettingsTab.exchangeComboBox.SelectedItem = GetExchangeInfo();
       GetExchangeInfo().Attach(this);
     }
