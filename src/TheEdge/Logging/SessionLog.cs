@@ -75,9 +75,9 @@ namespace App.Logging
 
     private void EnsureLogFile()
     {
-      if (!Directory.Exists(Constants.PathSettings.BasePath))
+      if (!Directory.Exists(Constants.PathSettings.CachePath))
       {
-        Directory.CreateDirectory(Constants.PathSettings.BasePath);
+        Directory.CreateDirectory(Constants.PathSettings.CachePath);
       }
 
       if (!File.Exists(this.LogFilePath))
