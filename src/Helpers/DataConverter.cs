@@ -24,35 +24,27 @@ namespace TheEdge.Helpers
             if (v.Length < 65)
                 return null;
 
-            try
+            float? price = ValueParser.ParseNullableFloat(v[2]);
+            var boxes = new IndicatorTASBoxes[4];
+            var cells = new CellInfo[4];
+            for (int i = 0; i < 4; i++)
             {
-                float? price = ValueParser.ParseNullableFloat(v[2]);
-                var boxes = new IndicatorTASBoxes[4];
-                var cells = new CellInfo[4];
-                for (int i = 0; i < 4; i++)
-                {
-                    int f = 7 + 8 * i;
-                    boxes[i] = new IndicatorTASBoxes(ValueParser.ParseNullableFloat(v[f]), ValueParser.ParseNullableFloat(v[f + 1]), ValueParser.ParseNullableFloat(v[f + 2]), v[f + 3]);
-                    cells[i] = new CellInfo(boxes[i].Top, boxes[i].Ctr, boxes[i].Bot, ValueParser.ParseNullableInt(v[f + 4]), v[f + 3], price,
-                        ValueParser.ParseNullableInt(v[f + 5]), ValueParser.ParseNullableInt(v[f + 6]), ValueParser.ParseNullableInt(v[f + 7]));
-                }
+                int f = 7 + 8 * i;
+                boxes[i] = new IndicatorTASBoxes(ValueParser.ParseNullableFloat(v[f]), ValueParser.ParseNullableFloat(v[f + 1]), ValueParser.ParseNullableFloat(v[f + 2]), v[f + 3]);
+                cells[i] = new CellInfo(boxes[i].Top, boxes[i].Ctr, boxes[i].Bot, ValueParser.ParseNullableInt(v[f + 4]), v[f + 3], price,
+                    ValueParser.ParseNullableInt(v[f + 5]), ValueParser.ParseNullableInt(v[f + 6]), ValueParser.ParseNullableInt(v[f + 7]));
+            }
 
-                var exchange = new ExchangeInfo { SymbolTicker = v[0], Title = v[1] };
-                exchange.LandscapeChart = new LandscapeChart(boxes[0], boxes[1], boxes[2], boxes[3], price);
-                exchange.CurrentDailyBar = new CurrentDayBar(ValueParser.ParseNullableFloat(v[3]), ValueParser.ParseNullableFloat(v[4]), ValueParser.ParseNullableFloat(v[5]), ValueParser.ParseNullableFloat(v[6]));
-                exchange.Cells = new ExchangeProfileCells(cells[0], cells[1], cells[2], cells[3]);
-                exchange.CurrentBoxes = new CurrentBoxes(ParseBox(v, 42), ParseBox(v, 39), ParseBox(v, 31), ParseBox(v, 23), ParseBox(v, 15), ParseBox(v, 7));
-                exchange.Breadth.BreadthAggregated.BreadthW = ParseBreadth(v, 45);
-                exchange.Breadth.BreadthAggregated.BreadthD = ParseBreadth(v, 50);
-                exchange.Breadth.BreadthAggregated.Breadth240 = ParseBreadth(v, 55);
-                exchange.Breadth.BreadthAggregated.Breadth60 = ParseBreadth(v, 60);
-                return exchange;
-            }
-            catch (InvalidOperationException)
-            {
-                // a cell without its previous bar position
-                return null;
-            }
+            var exchange = new ExchangeInfo { SymbolTicker = v[0], Title = v[1] };
+            exchange.LandscapeChart = new LandscapeChart(boxes[0], boxes[1], boxes[2], boxes[3], price);
+            exchange.CurrentDailyBar = new CurrentDayBar(ValueParser.ParseNullableFloat(v[3]), ValueParser.ParseNullableFloat(v[4]), ValueParser.ParseNullableFloat(v[5]), ValueParser.ParseNullableFloat(v[6]));
+            exchange.Cells = new ExchangeProfileCells(cells[0], cells[1], cells[2], cells[3]);
+            exchange.CurrentBoxes = new CurrentBoxes(ParseBox(v, 42), ParseBox(v, 39), ParseBox(v, 31), ParseBox(v, 23), ParseBox(v, 15), ParseBox(v, 7));
+            exchange.Breadth.BreadthAggregated.BreadthW = ParseBreadth(v, 45);
+            exchange.Breadth.BreadthAggregated.BreadthD = ParseBreadth(v, 50);
+            exchange.Breadth.BreadthAggregated.Breadth240 = ParseBreadth(v, 55);
+            exchange.Breadth.BreadthAggregated.Breadth60 = ParseBreadth(v, 60);
+            return exchange;
         }
 
         /// <summary>

@@ -182,6 +182,12 @@ namespace App.Logging
 
         private void updateDailyDataFor_Completed(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                SessionLog.Instance().WriteLine(e.Error.ToString());
+                return;
+            }
+
             ExchangeInfo exchange = (ExchangeInfo)e.Result;
             exchange.Notify();
             exchange.LandscapeChart.Notify();
@@ -207,6 +213,12 @@ namespace App.Logging
 
         private void updateLandscapeChartData_Completed(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                SessionLog.Instance().WriteLine(e.Error.ToString());
+                return;
+            }
+
             ExchangeInfo exchange = (ExchangeInfo)e.Result;
             exchange.Notify();
             exchange.Breadth.Notify();
@@ -217,6 +229,12 @@ namespace App.Logging
 
         private void updateDailyTASBoxesFor_Completed(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                SessionLog.Instance().WriteLine(e.Error.ToString());
+                return;
+            }
+
             ExchangeInfo exchange = (ExchangeInfo)e.Result;
             exchange.Notify();
             exchange.Breadth.Notify();

@@ -46,7 +46,8 @@ namespace TheEdge.Tests
         [InlineData(0, BoxPositions.Neutral)]
         [InlineData(1, BoxPositions.Long)]
         [InlineData(2, null)]
-        public void PreviousBarPositionIsMapped(int previous, BoxPositions? expected)
+        [InlineData(null, null)]
+        public void PreviousBarPositionIsMapped(int? previous, BoxPositions? expected)
         {
             Assert.Equal(expected, Cell("long", previousBarPosition: previous).PreviousBarPosition);
         }

@@ -57,6 +57,32 @@ namespace TheEdge.Tests
         }
 
         [Fact]
+        public void XmlWriterKeepsTheFileWhenNoBackupCanBeMade()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string file = Path.Combine(folder, "settings.xml");
+            var writer = new XmlWriter { FilePath = file };
+            Assert.True(writer.Write("<first/>"));
+            Directory.CreateDirectory(Path.Combine(folder, ContentFilenames.Backup));
+
+            Assert.False(writer.Write("<second/>"));
+            Assert.False(writer.Delete());
+            Assert.Equal("<first/>", File.ReadAllText(file).Trim());
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void XmlWriterWritesABareFileNameInTheCurrentFolder()
+        {
+            string file = Path.GetRandomFileName();
+            var writer = new XmlWriter { FilePath = file };
+
+            Assert.True(writer.Write("<first/>"));
+            Assert.Equal("<first/>", new XmlReader { FilePath = file }.Read().Trim());
+            File.Delete(file);
+        }
+
+        [Fact]
         public void ParsersGiveNullForNullAndBadInput()
         {
             Assert.Equal(42, ValueParser.ParseNullableInt("42"));

@@ -251,13 +251,12 @@ namespace App.Logging
                         SessionLog.GetLogger(CurrentBoxes.DecodeString(5, typeof(ViewMultiTFOverview), 90378722)).Error(CurrentBoxes.DecodeString(0, typeof(DialogYesNo), 90378297));
                         _attempt.Value = 0;
                     }
-
-                    if (!_responseOk && _attempt.Value < _maxAttempts)
+                    else if (!_responseOk && _attempt.Value < _maxAttempts)
                     {
-                        GetServerSelectedExchangeInfoContent(selectedSourceSymbolTicker);
-                        if (streamReader.EndOfStream)
+                        data = GetServerSelectedExchangeInfoContent(db, selectedSourceSymbolTicker, timeFrame);
+                        if (data == TabChartBreadth.LookupString(null, 8, 1538572610))
                         {
-                            return string.Empty;
+                            return data;
                         }
 
                         _responseOk = true;

@@ -11,14 +11,14 @@ namespace TheEdge.Data.Xml
         { 
             if (!string.IsNullOrEmpty(FilePath) && File.Exists(FilePath)) 
             {
-                var directoryPath = Path.GetDirectoryName(FilePath);
+                var directoryPath = Path.GetDirectoryName(Path.GetFullPath(FilePath));
 
                 if (Directory.Exists(directoryPath))
                     backupDirectory(directoryPath); 
             }
 
-            if (File.Exists(FilePath))
-                Delete();
+            if (File.Exists(FilePath) && !Delete())
+                return false;
 
             return makeNewFile(xmlContent);
         }
@@ -29,10 +29,10 @@ namespace TheEdge.Data.Xml
 
             try
             {
-                var directoryPath = Path.GetDirectoryName(FilePath);
+                var directoryPath = Path.GetDirectoryName(Path.GetFullPath(FilePath));
 
-                if (Directory.Exists(directoryPath))
-                    backupDirectory(directoryPath);
+                if (Directory.Exists(directoryPath) && !backupDirectory(directoryPath))
+                    return result;
 
                 if (File.Exists(FilePath))
                     File.Delete(FilePath);
@@ -47,7 +47,7 @@ namespace TheEdge.Data.Xml
             return result;
         }
 
-        private void backupDirectory(string directoryPath)
+        private bool backupDirectory(string directoryPath)
         {
             var fullPath = FilePath;
             var backupFilePath = Path.Combine(directoryPath, ContentFilenames.Backup);
@@ -61,8 +61,10 @@ namespace TheEdge.Data.Xml
             }
             catch (Exception ex)
             {
-
+                return false;
             }
+
+            return true;
         }
 
         private bool makeNewFile(string xmlContent)
@@ -71,7 +73,7 @@ namespace TheEdge.Data.Xml
 
             if (!string.IsNullOrEmpty(FilePath))
             {
-                var directoryPath = Path.GetDirectoryName(FilePath);
+                var directoryPath = Path.GetDirectoryName(Path.GetFullPath(FilePath));
 
                 if (!Directory.Exists(directoryPath))
                     Directory.CreateDirectory(directoryPath);
@@ -86,9 +88,8 @@ namespace TheEdge.Data.Xml
                     }
 
                     stream.Close();
+                    success = true;
                 }
-
-                success = true;
             }
 
             return success;

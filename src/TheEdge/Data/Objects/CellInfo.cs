@@ -44,7 +44,7 @@ namespace TheEdge.Data.Objects
             PreviousTrend = previousTrend;
             FlashInfo = GetFlashInfo();
             BoxValue = (BoxPositions)GetBoxValue(Position);
-            PreviousBarPosition = PreviousLongTopPosition(previousBarPosition.Value);
+            PreviousBarPosition = PreviousLongTopPosition(previousBarPosition);
             if (BoxValue == BoxPositions.Neutral)
                 if (bars == 0)
                 {
@@ -60,7 +60,7 @@ namespace TheEdge.Data.Objects
             Details = GetDetails();
         }
 
-        private BoxPositions? PreviousLongTopPosition(int getValue)
+        private BoxPositions? PreviousLongTopPosition(int? getValue)
         {
             switch (getValue)
             {
