@@ -1,4 +1,5 @@
 using System;
+using App.Logging;
 using System.Windows.Controls;
 using TheEdge.Data.Inheritance.Interfaces;
 using TheEdge.Data.Objects;
@@ -35,6 +36,7 @@ namespace TheEdge.CustomControls
             Owner = owner;
             Exchange = exchange;
             Timeframe = timeframe;
+            TimeframeBarChart?.Detach(this);
             TimeframeBarChart = bars;
             TimeframeBarChart.Attach(this);
         }
@@ -65,7 +67,7 @@ namespace TheEdge.CustomControls
                     }));
                 }
             }
-            catch { this.Update(); }
+            catch (Exception ex) { SessionLog.Instance().WriteLine(ex.ToString()); }
             isUpdating = false;
         }
         private bool isUpdating = false;

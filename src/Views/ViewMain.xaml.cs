@@ -23,6 +23,7 @@ namespace TheEdge.Views {
 
     internal void SetupViews(MainWindow view, ExchangeInfo participant) {
       SetWindow(view);
+      GetExchangeInfo()?.Detach(this);
       SetExchangeInfo(participant);
       BreadthStatsControl.LoadBreadthData(GetWindow(), GetExchangeInfo(), Timeframes.M5, false);
       BreadthGaugeControl.LoadBreadth(GetWindow(), GetExchangeInfo(), Timeframes.M5);
@@ -40,6 +41,7 @@ namespace TheEdge.Views {
       ExchangeInfo participant,
       List<ExchangeInfo> others) {
       SetWindow(view);
+      GetExchangeInfo()?.Detach(this);
       SetExchangeInfo(participant);
       BreadthStatsControl.LoadBreadthData(GetWindow(), GetExchangeInfo(), Timeframes.M5, false);
       BreadthGaugeControl.LoadBreadth(GetWindow(), GetExchangeInfo(), Timeframes.M5);

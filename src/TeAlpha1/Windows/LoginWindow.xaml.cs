@@ -144,7 +144,7 @@ namespace TheEdge.Windows
                 return;
             }
 
-            if (a[1] == "Password is empty")
+            if (a.Length > 1 && a[1] == "Password is empty")
             {
                 StatusText.Visibility = Visibility.Visible;
                 StatusText.Text = "Password is empty";

@@ -3,6 +3,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using App.Logging;
 using CircularGauge;
 using TheEdge.Data;
 using TheEdge.Data.Inheritance.Interfaces;
@@ -36,6 +37,7 @@ namespace TheEdge.CustomControls
             loadingSpinner.ShowSpinner();
             SetWindow(win);
             SetExchangeInfo(exchange);
+            GetCurrent()?.Detach(this);
 
             //--------------
             //Draw Gauge
@@ -113,9 +115,9 @@ namespace TheEdge.CustomControls
             {
                 gaugeControl.UpdateLayout();
             }
-            catch
+            catch (Exception ex)
             {
-                Update();
+                SessionLog.Instance().WriteLine(ex.ToString());
             }
 
             valueText.Text = text + " %";

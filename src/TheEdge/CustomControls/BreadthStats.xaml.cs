@@ -49,6 +49,7 @@ namespace TheEdge.CustomControls
             }
             _mainWindow = mainWindow;
             _exchangeInfo = exchangeInfo;
+            _currentBreadth?.Detach(this);
             switch (tf)
             {
                 case Timeframes.Weekly:

@@ -1,5 +1,6 @@
 using AmCharts.Windows.Core;
 using AmCharts.Windows.Primitives;
+using App.Logging;
 using System;
 using System.Linq;
 using System.Windows;
@@ -138,6 +139,7 @@ namespace TheEdge.CustomControls
             SetParentWindow(mainWindow);
             SetExchangeInfo(exchange);
             SetTimeframe(timeframe);
+            this.currentBreadthChart?.Detach(this);
 
             switch (GetTimeframe())
             {
@@ -302,6 +304,10 @@ namespace TheEdge.CustomControls
                     && this.BreadthChart.Series != null
                     && this.BreadthChart.Series.Any()
                     && lastSeries == this.BreadthChart.Series.Last();
+                bool storedIsLast = this.LastVisibleItem != null
+                    && this.PriceChart.Series != null
+                    && this.PriceChart.Series.Any()
+                    && this.LastVisibleItem == this.PriceChart.Series.Last();
 
                 this.AdvancingGraph.DataItemsSource = null;
                 this.DecliningGraph.DataItemsSource = null;
@@ -394,10 +400,6 @@ namespace TheEdge.CustomControls
                 }
                 else if (this.LastVisibleItem != null)
                 {
-                    bool storedIsLast = this.BreadthChart.Series != null
-                        && this.BreadthChart.Series.Any()
-                        && this.LastVisibleItem == this.BreadthChart.Series.Last();
-
                     if (storedIsLast)
                     {
                         this.BreadthChart.LastVisibleSeriesItem = this.BreadthChart.Series.Last();
@@ -410,9 +412,10 @@ namespace TheEdge.CustomControls
 
                 this.LoadingSpinner.HideSpinner();
             }
-            catch
+            catch (Exception ex)
             {
-                Update();
+                SessionLog.Instance().WriteLine(ex.ToString());
+                this.LoadingSpinner.HideSpinner();
             }
         }
 
@@ -497,8 +500,8 @@ namespace TheEdge.CustomControls
             this.state.IsReady = false;
             this.state.IsSelectionDirty = false;
 
-            this.BreadthChart.FirstVisibleSeriesItem = this.BreadthChart.Series.First();
-            this.BreadthChart.LastVisibleSeriesItem = this.BreadthChart.Series.Last();
+            this.BreadthChart.FirstVisibleSeriesItem = this.BreadthChart.Series.FirstOrDefault();
+            this.BreadthChart.LastVisibleSeriesItem = this.BreadthChart.Series.LastOrDefault();
         }
 
         #endregion Private Methods

@@ -20,6 +20,7 @@ namespace TheEdge.CustomControls
         internal void LoadLandscape(MainWindow mainWindow, ExchangeInfo exchange)
         {
             LoadingSpinner.ShowSpinner();
+            landscapeChart?.Detach(this);
             landscapeChart = exchange.LandscapeChart;
             landscapeChart.Attach(this);
         }

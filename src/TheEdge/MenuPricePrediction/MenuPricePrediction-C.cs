@@ -30,6 +30,7 @@ namespace TheEdge.CustomControls
             spinner.ShowSpinner();
             Window = mainWindow;
             Exchange = exchangeInfo;
+            ProfileCells?.Detach(this);
             ProfileCells = Exchange.Cells;
             ProfileCells.Attach(this);
         }
@@ -41,15 +42,15 @@ namespace TheEdge.CustomControls
                 LoadData();
                 spinner.HideSpinner();
             }
-            catch
+            catch (Exception ex)
             {
-                Update();
+                SessionLog.Instance().WriteLine(ex.ToString());
             }
         }
 
         private void LoadData()
         {
-            Dispatcher.InvokeAsync(() =>
+            Dispatcher.Invoke(() =>
             {
                 var weeklyCellValue = GetCellValue(ProfileCells.WeeklyCell);
                 var dailyCellValue = GetCellValue(ProfileCells.DailyCell);

@@ -27,7 +27,6 @@ namespace TheEdge.Windows
         this.messageBlock.Text = message;
       }
 
-      this.Loaded += this.NotificationWindow_ContentRendered;
       this.ContentRendered += this.NotificationWindow_ContentRendered;
     }
 

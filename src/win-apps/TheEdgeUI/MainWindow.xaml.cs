@@ -150,7 +150,8 @@ namespace TheEdge
 
         private void OnRefreshTimer(object d)
         {
-            NetworkInterface.GetIsNetworkAvailable();
+            if (!NetworkInterface.GetIsNetworkAvailable())
+                return;
             this.Dispatcher.Invoke(new Action(() => { }));
 
             if (!Monitor.TryEnter(lockConnectivitiyThread))

@@ -47,6 +47,7 @@ namespace TheEdge.CustomControls
         {
             MainWindow = mainWindow;
 
+            UpdateTimer?.Dispose();
             UpdateTimer = new Timer(OnTimerTick, null, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
 
             statusTextBlock.Text = Constants.GetAssemblyVersion();
@@ -59,6 +60,7 @@ namespace TheEdge.CustomControls
         {
             MainWindow = mainWindow;
 
+            UpdateTimer?.Dispose();
             UpdateTimer = new Timer(OnTimerTick, null, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
 
             statusTextBlock.Text = Constants.GetAssemblyVersion();

@@ -1,4 +1,5 @@
 using System;
+using App.Logging;
 using System.Windows;
 using System.Windows.Controls;
 using CircularGauge;
@@ -72,6 +73,7 @@ namespace TheEdge.CustomControls
 
             SetMainWindow(mainWindow);
             SetExchangeInfo(exchange);
+            GetTasBox()?.Detach(this);
 
             gaugeControl.DataContext = GaugeValue;
 
@@ -120,9 +122,9 @@ namespace TheEdge.CustomControls
             {
                 gaugeControl.UpdateLayout();
             }
-            catch
+            catch (Exception ex)
             {
-                Update();
+                SessionLog.Instance().WriteLine(ex.ToString());
             }
 
             valueTextBlock.Text = Math.Round(atr10, 2).ToString();
