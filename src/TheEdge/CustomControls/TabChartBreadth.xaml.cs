@@ -213,7 +213,6 @@ namespace TheEdge.CustomControls
         /// <param name="timeframe">The timeframe.</param>
         public void ChangeTF(Timeframes timeframe)
         {
-            currentBreadthChart.Detach(this);
             SetTimeframe(timeframe);
             LoadChart(GetParentWindow(), GetExchangeInfo(), GetTimeframe());
             Update();
