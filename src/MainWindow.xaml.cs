@@ -22,32 +22,32 @@ namespace TheEdge
     /// </summary>
     public partial class MainWindow : Window
     {
-        private ExchangeWatcher tUtil;
+        private ExchangeWatcher exchangeWatcher;
         internal CookieContainer Cookies;
         private bool isClosing;
         private bool alreadyClosing;
         private Timer timerNetCxn;
         private object lockConnectivitiyThread;
-        private bool windowFlag;
+        private bool loggedIn;
 
         internal ExchangeWatcher GetViewModel()
         {
-            return this.tUtil;
+            return this.exchangeWatcher;
         }
 
-        internal void SetViewModel(ExchangeWatcher d)
+        internal void SetViewModel(ExchangeWatcher value)
         {
-            this.tUtil = d;
+            this.exchangeWatcher = value;
         }
 
-        internal bool GetWindowFlag()
+        internal bool IsLoggedIn()
         {
-            return this.windowFlag;
+            return this.loggedIn;
         }
 
-        internal void SetWindowFlag(bool d)
+        internal void SetLoggedIn(bool value)
         {
-            this.windowFlag = d;
+            this.loggedIn = value;
         }
 
         private Timer GetRefreshTimer()
@@ -55,17 +55,16 @@ namespace TheEdge
             return this.timerNetCxn;
         }
 
-        private void SetRefreshTimer(Timer d)
+        private void SetRefreshTimer(Timer value)
         {
-            this.timerNetCxn = (d as Timer);
+            this.timerNetCxn = value;
         }
 
         public MainWindow()
         {
             this.timerNetCxn = null;
             this.Cookies = new CookieContainer();
-            object d = new object();
-            this.lockConnectivitiyThread = d;
+            this.lockConnectivitiyThread = new object();
             this.InitializeComponent();
             base.ContentRendered += new EventHandler(this.OnContentRendered);
             this.Loaded += new RoutedEventHandler(this.OnLoaded);
@@ -93,7 +92,7 @@ namespace TheEdge
             if (this.isClosing)
                 return;
 
-            DialogYesNo dialog = new DialogYesNo(l.Confirm_Closure, l.Confirm_CloseApp);
+            DialogYesNo dialog = new DialogYesNo(MainWindowTexts.Confirm_Closure, MainWindowTexts.Confirm_CloseApp);
             this.isClosing = true;
             var result = await DialogHost.Show(dialog, "RootDialog");
             if (!Convert.ToBoolean(Convert.ToString(result)))
@@ -106,11 +105,11 @@ namespace TheEdge
             this.Close();
         }
 
-        private void OnLoaded(object d, RoutedEventArgs w)
+        private void OnLoaded(object sender, RoutedEventArgs e)
         {
             CheckForUpdates();
             GetViewModel().LoadExchanges();
-            if (GetWindowFlag())
+            if (IsLoggedIn())
                 SetRefreshTimer(new Timer(new TimerCallback(OnRefreshTimer), null, 6000, 6000));
         }
 
@@ -120,7 +119,7 @@ namespace TheEdge
 
             if (string.IsNullOrEmpty(Constants.StoragePath))
             {
-                new NotificationWindow(l.Message_ExeUpdated, String.Empty) { Owner = this }.ShowDialog();
+                new NotificationWindow(MainWindowTexts.Message_ExeUpdated, String.Empty) { Owner = this }.ShowDialog();
                 Application.Current.Shutdown();
                 return;
             }
@@ -136,7 +135,7 @@ namespace TheEdge
             }
         }
 
-        private void OnContentRendered(object d, EventArgs w)
+        private void OnContentRendered(object sender, EventArgs e)
         {
             this.OverviewView.SetupViews(this, GetViewModel().GetFirstExchange());
             if (GetViewModel().GetExchanges().Count > 1)
@@ -148,7 +147,7 @@ namespace TheEdge
             this.MainView.SetupViews(this, GetViewModel().GetFirstExchange());
         }
 
-        private void OnRefreshTimer(object d)
+        private void OnRefreshTimer(object state)
         {
             if (!NetworkInterface.GetIsNetworkAvailable())
                 return;
@@ -163,7 +162,7 @@ namespace TheEdge
             }
             catch (Exception exception)
             {
-                SessionLog.GetLogger(l.highBreadthOfIndexes).Error(exception);
+                SessionLog.GetLogger(MainWindowTexts.LoggerName).Error(exception);
                 SessionLog.Instance().WriteLine(exception.ToString());
             }
             finally

@@ -55,10 +55,10 @@ namespace TheEdge.CustomControls
                         dataSet.ItemsSource = this.TimeframeBarChart.Bars;
                         NotificationWindow.SetChartMemberPaths(dataSet, CurrentBoxes.DecodeString(7, typeof(Databases), 90379659), 'Ʌ', 633);
                         Breadth.BindMemberPaths(dataSet, TabChartBreadth.LookupString(null, 3, 1538573540), 'τ', 'Ϙ');
-                        Breadth.BindMemberPaths(dataSet, ViewBreadth.ႳႨ(669753059, 8L, 8), 'ˋ', '˖');
+                        Breadth.BindMemberPaths(dataSet, ViewBreadth.GetMemberPath(669753059, 8L, 8), 'ˋ', '˖');
                         Breadth.BindMemberPaths(dataSet, CurrentBoxes.DecodeString(3, typeof(MainWindow), 90379654), 'γ', 'έ');
                         dataSet.CloseMemberPath = "close";
-                        NotificationWindow.SetChartMemberPaths(dataSet, ViewBreadth.ႳႨ(669753062, 12L, 4), 'ȗ', 554);
+                        NotificationWindow.SetChartMemberPaths(dataSet, ViewBreadth.GetMemberPath(669753062, 12L, 4), 'ȗ', 554);
                         dataSet.BoxPocMemberPath = "box_top";
                         dataSet.BoxBotMemberPath = "box_bottom";
                         this.stockChart1.DataSets.Add(dataSet);

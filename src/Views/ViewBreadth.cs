@@ -88,7 +88,7 @@ namespace TheEdge.Views
             }
         }
 
-        internal static string ႳႨ(int id, long key1, int key2)
+        internal static string GetMemberPath(int id, long key1, int key2)
         {
             switch (id)
             {

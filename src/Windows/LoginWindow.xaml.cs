@@ -54,7 +54,7 @@ namespace TheEdge.Windows
             Closing += loginWindow_OnClosing;
         }
 
-        void loginWindow_OnClosing(object d, System.ComponentModel.CancelEventArgs w)
+        void loginWindow_OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (_noClose)
             {
@@ -64,7 +64,7 @@ namespace TheEdge.Windows
             _noClose = true;
         }
 
-        private void BtnLogin_OnClick(object d, RoutedEventArgs w)
+        private void BtnLogin_OnClick(object sender, RoutedEventArgs e)
         {
             StatusText.Visibility = Visibility.Hidden;
             if (string.IsNullOrEmpty(UsernameBox.Text))
@@ -110,41 +110,41 @@ namespace TheEdge.Windows
                 return;
             }
 
-            string[] a = response.Split('|');
+            string[] fields = response.Split('|');
 
-            if (a[0].Contains("success"))
+            if (fields[0].Contains("success"))
             {
-                Constants.ConfigFileName = a[3];
-                Constants.ExportFormat = a[4];
-                Constants.ExportFolder = a[4];
-                if (a[1].Contains("active"))
+                Constants.ConfigFileName = fields[3];
+                Constants.ExportFormat = fields[4];
+                Constants.ExportFolder = fields[4];
+                if (fields[1].Contains("active"))
                 {
-                    var aa = a[5].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (!aa.Contains(Constants.DefaultLabel))
+                    var labels = fields[5].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (!labels.Contains(Constants.DefaultLabel))
                     {
                         StatusText.Visibility = Visibility.Visible;
                         StatusText.Text = "Access denied";
                         return;
                     }
-                    foreach (string aq in aa)
+                    foreach (string label in labels)
                     {
-                        Constants.PendingNames.Add(aq);
+                        Constants.PendingNames.Add(label);
                     }
-                    Owner.SetWindowFlag(true);
+                    Owner.SetLoggedIn(true);
                     _noClose = false;
                     Close();
 
                     return;
                 }
             }
-            if (a[0] == "Username is empty")
+            if (fields[0] == "Username is empty")
             {
                 StatusText.Visibility = Visibility.Visible;
                 StatusText.Text = "Username is empty";
                 return;
             }
 
-            if (a.Length > 1 && a[1] == "Password is empty")
+            if (fields.Length > 1 && fields[1] == "Password is empty")
             {
                 StatusText.Visibility = Visibility.Visible;
                 StatusText.Text = "Password is empty";
@@ -152,7 +152,7 @@ namespace TheEdge.Windows
             }
         }
 
-        private void BtnClose_OnClick(object d, RoutedEventArgs w)
+        private void BtnClose_OnClick(object sender, RoutedEventArgs e)
         {
             Close();
         }

@@ -35,7 +35,7 @@ namespace TheEdge.Windows
       this.Height += this.messageBlock.ActualHeight;
     }
 
-    private void LoggingProvider_OkButtonClicked(object sender, RoutedEventArgs e)
+    private void CloseButton_Click(object sender, RoutedEventArgs e)
     {
       this.Close();
     }

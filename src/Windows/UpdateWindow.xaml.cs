@@ -12,7 +12,7 @@ namespace TheEdge.Windows
   /// </summary>
   public partial class UpdateWindow : Window
   {
-    private Statistics.FlagState vars = new Statistics.FlagState();
+    private Statistics.FlagState updateFlags = new Statistics.FlagState();
     public UpdateWindow(bool isUpdateMandatory)
     {
       this.InitializeComponent();
@@ -25,7 +25,7 @@ namespace TheEdge.Windows
 
       this.Closed += delegate(Object sender, EventArgs e)
       {
-        if (this.vars.IsActive == true)
+        if (this.updateFlags.IsActive == true)
         {
           NotificationWindow notification = new NotificationWindow("Attention", "It is impossible to skip the update.");
           notification.Topmost = true;
@@ -35,9 +35,9 @@ namespace TheEdge.Windows
       };
     }
 
-    private void MyButton_Click(object sender, RoutedEventArgs e)
+    private void UpdateButtonClick(object sender, RoutedEventArgs e)
     {
-      this.vars.IsActive = true;
+      this.updateFlags.IsActive = true;
       DialogYesNo.NonModal(Constants.PathSettings.SpinnerStyle);
       this.Close();
     }

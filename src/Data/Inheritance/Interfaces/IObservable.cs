@@ -39,9 +39,9 @@ namespace TheEdge.Data.Inheritance.Interfaces
 
         public void Notify()
         {
-            foreach (IObserver counter in observerList.observers)
+            foreach (IObserver observer in observerList.observers)
             {
-                counter.Update();
+                observer.Update();
             }
         }
     }
