@@ -77,26 +77,26 @@ namespace TheEdge.CustomControls
                         .ConvertFromString(GetCellValueColor(ProfileCells.Min60Cell))
                 );
 
-                weeklyText.Text = (string)weeklyCellValue;
-                dailyText.Text = dailyCellValue as string;
-                min240Text.Text = min240CellValue as string;
-                min60Text.Text = min60CellValue as string;
+                weeklyText.Text = weeklyCellValue;
+                dailyText.Text = dailyCellValue;
+                min240Text.Text = min240CellValue;
+                min60Text.Text = min60CellValue;
 
                 weeklyText.Foreground = colWeeklyCellValue;
 
-                dailyText.Foreground = (SolidColorBrush)colDailyCellValue;
+                dailyText.Foreground = colDailyCellValue;
 
-                min240Text.Foreground = (SolidColorBrush)colMin240CellValue;
+                min240Text.Foreground = colMin240CellValue;
 
-                min60Text.Foreground = colMin60CellValue as SolidColorBrush;
+                min60Text.Foreground = colMin60CellValue;
 
                 weeklyBorder.BorderBrush = colWeeklyCellValue;
 
-                dailyBorder.BorderBrush = (SolidColorBrush)colDailyCellValue;
+                dailyBorder.BorderBrush = colDailyCellValue;
 
-                min240Border.BorderBrush = (SolidColorBrush)colMin240CellValue;
+                min240Border.BorderBrush = colMin240CellValue;
 
-                min60Border.BorderBrush = colMin60CellValue as SolidColorBrush;
+                min60Border.BorderBrush = colMin60CellValue;
 
                 BorderVisibility(ProfileCells.WeeklyCell, weeklyBorder);
                 ValBorderVisibility(ProfileCells.WeeklyCell, weeklyBorder);

@@ -59,7 +59,7 @@ namespace App.Logging
                 }
                 else
                 {
-                    SessionLog.Instance().WriteEntry(string.Format(ViewBreadth.DecodeText(669752530, 13L, 1), response.StatusCode, (response as HttpWebResponse).StatusDescription));
+                    SessionLog.Instance().WriteEntry(string.Format(ViewBreadth.DecodeText(669752530, 13L, 1), response.StatusCode, response.StatusDescription));
                 }
             }
             catch (System.Exception ex)
@@ -237,9 +237,7 @@ namespace App.Logging
                         Application.Current.Dispatcher.Invoke(new Action(() => TheEdge.App.ExitApplication(0, 634, 'ɗ')));
                     }
 
-                    var contains = data == TabChartBreadth.LookupString(null, 8, 1538572718);
-
-                    if (!contains)
+                    if (data != TabChartBreadth.LookupString(null, 8, 1538572718))
                     {
                         _responseOk = false;
                         return data;

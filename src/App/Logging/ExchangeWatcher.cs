@@ -117,7 +117,7 @@ namespace App.Logging
 
             foreach (var item in Constants.SupportedExchanges)
             {
-                getState ().Add(new ExchangeInfo { DisplayName = ((SupportedExchange)item).DisplayName, SymbolTicker = ((SupportedExchange)item).SymbolTicker, ExchangeDBIndex = ((SupportedExchange)item).ExchangeBreadthIndex });
+                getState ().Add(new ExchangeInfo { DisplayName = item.DisplayName, SymbolTicker = item.SymbolTicker, ExchangeDBIndex = item.ExchangeBreadthIndex });
             }
         }
 

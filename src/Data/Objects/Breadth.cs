@@ -20,7 +20,7 @@ namespace TheEdge.Data.Objects {
         public BreadthChart BreadthChart { get { return _breadthChart; } set { _breadthChart = value; } }
 
         private BreadthAggregated _breadthAgg;
-        public BreadthAggregated BreadthAggregated  { get { return _breadthAgg; } set { _breadthAgg = value as BreadthAggregated; } }
+        public BreadthAggregated BreadthAggregated  { get { return _breadthAgg; } set { _breadthAgg = value; } }
 
         #endregion
 
@@ -46,7 +46,7 @@ namespace TheEdge.Data.Objects {
             internal IndicatorTASBoxes secondaryBoxes;
             internal IndicatorTASBoxes tertiaryBoxes;
             internal IndicatorTASBoxes quaternaryBoxes;
-            internal double? threshold;
+            internal double? price;
             internal List<LandscapeChartDataPointPrice> priceEntries;
         }
 

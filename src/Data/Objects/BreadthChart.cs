@@ -128,15 +128,14 @@ namespace TheEdge.Data.Objects
 
         public void CopyData(BreadthChartData data)
         {
-            Array temp;
             if (data.Data.Count > Constants.TimingSettings.TimeoutMilliseconds)
             {
-                temp = new BreadthChartEntry[Constants.TimingSettings.TimeoutMilliseconds];
+                var temp = new BreadthChartEntry[Constants.TimingSettings.TimeoutMilliseconds];
                 List<BreadthChartEntry> dataTemp = data.Data.OrderBy(d => d.Date).ToList();
-                dataTemp.CopyTo(dataTemp.Count - Constants.TimingSettings.TimeoutMilliseconds, (BreadthChartEntry[])temp, 0,
+                dataTemp.CopyTo(dataTemp.Count - Constants.TimingSettings.TimeoutMilliseconds, temp, 0,
                     Constants.TimingSettings.TimeoutMilliseconds);
                 Data.Clear();
-                Data.AddRange(((BreadthChartEntry[])temp).ToList());
+                Data.AddRange(temp);
             }
             else
             {
@@ -147,21 +146,16 @@ namespace TheEdge.Data.Objects
         }
         private void SmoothPrices()
         {
-            int i = 1;
-            object obj;
-
-            for (; i < Data.Count; i++)
+            for (int i = 1; i < Data.Count; i++)
             {
-                obj = Data[i];
-
-                if ((obj as BreadthChartEntry).Price == 0)
+                if (Data[i].Price == 0)
                 {
-                    (obj as BreadthChartEntry).Price = Data[i - 1].Price;
+                    Data[i].Price = Data[i - 1].Price;
                     continue;
                 }
-                if (Data[i - 1].Price * 2 < (obj as BreadthChartEntry).Price)
+                if (Data[i - 1].Price * 2 < Data[i].Price)
                 {
-                    (obj as BreadthChartEntry).Price = Data[i - 1].Price;
+                    Data[i].Price = Data[i - 1].Price;
                 }
             }
         }

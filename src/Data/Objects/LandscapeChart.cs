@@ -10,18 +10,17 @@ namespace TheEdge.Data.Objects
     public class LandscapeChart : IObservable
     {
 
-        private Breadth.BreadthBoxState SPR = new Breadth.BreadthBoxState();
+        private Breadth.BreadthBoxState boxState = new Breadth.BreadthBoxState();
 
         public IndicatorTASBoxes TASBoxW
         {
             get
             {
-                return this.SPR.primaryBoxes;
+                return this.boxState.primaryBoxes;
             }
             set
             {
-                IndicatorBase baseTASBox = value;
-                this.SPR.primaryBoxes = (IndicatorTASBoxes)baseTASBox;
+                this.boxState.primaryBoxes = value;
             }
         }
 
@@ -29,12 +28,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return this.SPR.secondaryBoxes;
+                return this.boxState.secondaryBoxes;
             }
             set
             {
-                IndicatorBase baseTASBox = value;
-                this.SPR.secondaryBoxes = (IndicatorTASBoxes)baseTASBox;
+                this.boxState.secondaryBoxes = value;
             }
         }
 
@@ -42,12 +40,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return this.SPR.tertiaryBoxes;
+                return this.boxState.tertiaryBoxes;
             }
             set
             {
-                IndicatorBase baseTASBox = value;
-                this.SPR.tertiaryBoxes = baseTASBox as IndicatorTASBoxes;
+                this.boxState.tertiaryBoxes = value;
             }
         }
 
@@ -55,12 +52,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return this.SPR.quaternaryBoxes;
+                return this.boxState.quaternaryBoxes;
             }
             set
             {
-                IndicatorBase baseTASBox = value;
-                this.SPR.quaternaryBoxes = baseTASBox as IndicatorTASBoxes;
+                this.boxState.quaternaryBoxes = value;
             }
         }
 
@@ -68,12 +64,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return this.SPR.threshold;
+                return this.boxState.price;
             }
             set
             {
-                double? price = value;
-                this.SPR.threshold = price;
+                this.boxState.price = value;
             }
         }
 
@@ -107,12 +102,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return this.SPR.priceEntries;
+                return this.boxState.priceEntries;
             }
             set
             {
-                List<LandscapeChartDataPointPrice> landscapeChartPriceDataPoints = value;
-                this.SPR.priceEntries = landscapeChartPriceDataPoints;
+                this.boxState.priceEntries = value;
             }
         }
 
