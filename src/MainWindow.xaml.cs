@@ -76,7 +76,7 @@ namespace TheEdge
 
             SetViewModel(new ExchangeWatcher(this));
             
-            if (string.IsNullOrEmpty(Constants.ExportFormat))
+            if (string.IsNullOrEmpty(Constants.SessionKey))
             {    
                     LoginWindow loginWindow = new LoginWindow(this);
                     loginWindow.ShowDialog();
@@ -115,9 +115,9 @@ namespace TheEdge
 
         private void CheckForUpdates()
         {
-            GetViewModel().Refresh();
+            GetViewModel().CheckVersion();
 
-            if (string.IsNullOrEmpty(Constants.StoragePath))
+            if (string.IsNullOrEmpty(Constants.LatestVersion))
             {
                 new NotificationWindow(MainWindowTexts.Message_ExeUpdated, String.Empty) { Owner = this }.ShowDialog();
                 Application.Current.Shutdown();
@@ -125,11 +125,11 @@ namespace TheEdge
             }
 
             Version currentVersion = new Version(Constants.GetAssemblyVersion());
-            Version latestVersion = new Version(Constants.StoragePath);
+            Version latestVersion = new Version(Constants.LatestVersion);
 
             if (latestVersion > currentVersion)
             {
-                UpdateWindow updateWindow = new UpdateWindow(Constants.IsInitialized);
+                UpdateWindow updateWindow = new UpdateWindow(Constants.IsUpdateMandatory);
                 updateWindow.Owner = this;
                 updateWindow.ShowDialog();
             }

@@ -15,9 +15,9 @@ namespace TheEdge.Helpers
 	/// </summary>
 	public class Constants
 	{
-		internal static string StoragePath;
+		internal static string LatestVersion;
 
-		internal static bool IsInitialized;
+		internal static bool IsUpdateMandatory;
 
 		internal static List<string> RequiredTypeNames = new List<string>()
 		{
@@ -29,30 +29,28 @@ namespace TheEdge.Helpers
 			CurrentBoxes.DecodeString(8, typeof(IndicatorBase), 90379825)
 		};
 
-		internal static SupportedExchange AggregatedBreadthExchange = new SupportedExchange("Australian Stock Exchange", "XASX", 1);
+		internal static SupportedExchange AsxExchange = new SupportedExchange("Australian Stock Exchange", "XASX", 1);
 
-		internal static SupportedExchange OverviewExchange = new SupportedExchange("American Stock Exchange", "XASE", 11);
+		internal static SupportedExchange AmexExchange = new SupportedExchange("American Stock Exchange", "XASE", 11);
 
-		internal static SupportedExchange BreadthExchange = new SupportedExchange("Nasdaq Stock Market", "XNAS", 4);
+		internal static SupportedExchange NasdaqExchange = new SupportedExchange("Nasdaq Stock Market", "XNAS", 4);
 
-		internal static SupportedExchange DefaultExchange = new SupportedExchange("New York Stock Exchange", "XNYS", 27);
+		internal static SupportedExchange NyseExchange = new SupportedExchange("New York Stock Exchange", "XNYS", 27);
 
 		internal static string DefaultLabel = "en-US";
 
-		internal static string MainWindowKey = CurrentBoxes.DecodeString(3, typeof(MainWindow.ClosingWorkflow), 90379804);
+		internal static string ApplicationTitle = CurrentBoxes.DecodeString(3, typeof(MainWindow.ClosingWorkflow), 90379804);
 
 		/// <summary>
 		/// List of supported exchanges
 		/// </summary>
-		internal static List<SupportedExchange> SupportedExchanges = new List<SupportedExchange>() { AggregatedBreadthExchange, BreadthExchange, DefaultExchange };
+		internal static List<SupportedExchange> SupportedExchanges = new List<SupportedExchange>() { AsxExchange, NasdaqExchange, NyseExchange };
 
 		internal static List<string> PendingNames = new List<string> { };
 
-		internal static string ExportFormat;
+		internal static string SessionKey;
 
-		internal static string ExportFolder;
-
-		internal static string ConfigFileName;
+		internal static string SessionId;
 
 		/// <summary>
 		/// Returns the four-part version of the running assembly.
@@ -62,32 +60,32 @@ namespace TheEdge.Helpers
 			return Assembly.GetExecutingAssembly().GetName().Version.ToString(4);
 		}
 
-		internal static class TimingSettings
+		internal static class ChartSettings
 		{
-			internal static int TimeoutMilliseconds = 400;
+			internal static int MaxBreadthChartEntries = 400;
 		}
 
 		internal static class PathSettings
 		{
 			internal static string BasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), CurrentBoxes.DecodeString(5, typeof(Constants.PathSettings), 90379383));
 
-			internal static string CachePath = Path.Combine(BasePath, TabChartBreadth.LookupString(null, 5, 1538573562));
+			internal static string LogsPath = Path.Combine(BasePath, TabChartBreadth.LookupString(null, 5, 1538573562));
 
 			internal static string SettingsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), TabChartBreadth.LookupString(null, 7, 1538573518));
 
 			internal static string TempPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), TabChartBreadth.LookupString(null, 7, 1538573630));
 
-			internal static string ThemeName = TabChartBreadth.LookupString(null, 1, 1538573680);
+			internal static string VersionUrl = TabChartBreadth.LookupString(null, 1, 1538573680);
 
-			internal static string AppName = CurrentBoxes.DecodeString(8, typeof(App), 90379359);
+			internal static string LoginUrl = CurrentBoxes.DecodeString(8, typeof(App), 90379359);
 
 			internal static string ProductName = ViewBreadth.ConfigKey(669753174, 5L, 3);
 
-			internal static string VersionLabel = TabChartBreadth.LookupString(null, 6, 1538573713);
+			internal static string DataUrlDB1 = TabChartBreadth.LookupString(null, 6, 1538573713);
 
-			internal static string SpinnerName = CurrentBoxes.DecodeString(2, typeof(Spinner), 90379503);
+			internal static string DataUrlDB2 = CurrentBoxes.DecodeString(2, typeof(Spinner), 90379503);
 
-			internal static string SpinnerStyle = ViewBreadth.ConfigKey(669753105, 12L, 3);
+			internal static string DownloadUrl = ViewBreadth.ConfigKey(669753105, 12L, 3);
 		}
 
 		/// <summary>

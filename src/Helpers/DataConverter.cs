@@ -117,9 +117,9 @@ namespace TheEdge.Helpers
         /// <summary>
         /// What ExchangeInfo keeps its title, boxes, price chart, breadth and cells in.
         /// </summary>
-        internal sealed class ParseState
+        internal sealed class ExchangeData
         {
-            internal string Line;
+            internal string Title;
             internal CurrentBoxes Boxes;
             internal PriceChart Prices;
             internal Breadth BreadthValues;

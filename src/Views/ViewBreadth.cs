@@ -6,7 +6,7 @@ namespace TheEdge.Views
     /// </summary>
     internal static class ViewBreadth
     {
-        internal static string Version = "M5";
+        internal static string BreadthChartTimeframe = "M5";
 
         internal static string DecodeText(int id, long key1, int key2)
         {

@@ -31,7 +31,7 @@ namespace TheEdge.Windows
             InitializeComponent();
             Owner = mainWindow;
             FooterText.Text = string.Format("Alpha vs 1.1.{0}", Constants.GetAssemblyVersion());
-            HeaderText.Text = string.Format("{0}", Constants.MainWindowKey);
+            HeaderText.Text = Constants.ApplicationTitle;
             StatusText.Visibility = Visibility.Visible;
 
             try
@@ -114,9 +114,8 @@ namespace TheEdge.Windows
 
             if (fields[0].Contains("success"))
             {
-                Constants.ConfigFileName = fields[3];
-                Constants.ExportFormat = fields[4];
-                Constants.ExportFolder = fields[4];
+                Constants.SessionId = fields[3];
+                Constants.SessionKey = fields[4];
                 if (fields[1].Contains("active"))
                 {
                     var labels = fields[5].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);

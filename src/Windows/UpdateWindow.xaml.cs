@@ -38,7 +38,7 @@ namespace TheEdge.Windows
     private void UpdateButtonClick(object sender, RoutedEventArgs e)
     {
       this.updateFlags.IsActive = true;
-      DialogYesNo.NonModal(Constants.PathSettings.SpinnerStyle);
+      DialogYesNo.OpenAddress(Constants.PathSettings.DownloadUrl);
       this.Close();
     }
 

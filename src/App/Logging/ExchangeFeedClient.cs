@@ -28,17 +28,17 @@ namespace App.Logging
 
         internal string DownloadText(Databases db, string selectedExchange, string selectedSymbolTicker)
         {
-            var sendToPath = string.Empty;
+            var url = string.Empty;
             if (db == Databases.DB1)
             {
-                sendToPath = Constants.PathSettings.ThemeName;
+                url = Constants.PathSettings.VersionUrl;
             }
             else if (db == Databases.DB2)
             {
-                sendToPath = Constants.PathSettings.AppName;
+                url = Constants.PathSettings.LoginUrl;
             }
 
-            HttpWebRequest webRequest = WebRequest.Create(string.Format(sendToPath, selectedExchange, selectedSymbolTicker)) as HttpWebRequest;
+            HttpWebRequest webRequest = WebRequest.Create(string.Format(url, selectedExchange, selectedSymbolTicker)) as HttpWebRequest;
             webRequest.Method = CurrentBoxes.DecodeString(3, typeof(CurrentBoxes), 90378733);
             webRequest.CookieContainer = _owner.Cookies;
 
@@ -131,23 +131,23 @@ namespace App.Logging
 
         /// <summary>
         /// Asks the server for the latest version and whether its update is mandatory; when the server
-        /// can't be reached, Constants.StoragePath stays empty.
+        /// can't be reached, Constants.LatestVersion stays empty.
         /// </summary>
-        internal void FixManualTransitions()
+        internal void CheckVersion()
         {
             var answer = DownloadText(Databases.DB1, Constants.PathSettings.ProductName, Constants.GetAssemblyVersion()).Split('|');
 
             if (answer.Length > 1 && Version.TryParse(answer[0], out _))
             {
-                Constants.StoragePath = answer[0];
-                Constants.IsInitialized = ValueParser.TryParseBool(answer[1]);
+                Constants.LatestVersion = answer[0];
+                Constants.IsUpdateMandatory = ValueParser.TryParseBool(answer[1]);
             }
         }
 
         /// <summary>
         /// Fetches the exchange's breadth chart rows for the timeframe into its M5 breadth chart.
         /// </summary>
-        internal void UpdateDailyTASBoxesFor(ExchangeInfo exchangeSelected, string timeFrame)
+        internal void SyncBreadthChart(ExchangeInfo exchangeSelected, string timeFrame)
         {
             var rows = GetRowsOf(exchangeSelected, "breadthchart", timeFrame);
 
@@ -202,21 +202,18 @@ namespace App.Logging
 
         private string GetServerSelectedExchangeInfoContent(Databases db, string selectedSourceSymbolTicker, string timeFrame)
         {
-            var sendToPath = Constants.ConfigFileName;
-            var exportFolder = string.Empty;
-            var recivePath = string.Empty;
+            var url = string.Empty;
 
             if (db == Databases.DB1)
             {
-                recivePath = Constants.PathSettings.VersionLabel;
+                url = Constants.PathSettings.DataUrlDB1;
             }
             else if (db == Databases.DB2)
             {
-                recivePath = Constants.PathSettings.SpinnerName;
+                url = Constants.PathSettings.DataUrlDB2;
             }
 
-            exportFolder = Constants.ExportFolder;
-            HttpWebRequest webRequest = WebRequest.Create(string.Concat(string.Format(recivePath, selectedSourceSymbolTicker, sendToPath, exportFolder), timeFrame)) as HttpWebRequest;
+            HttpWebRequest webRequest = WebRequest.Create(string.Concat(string.Format(url, selectedSourceSymbolTicker, Constants.SessionId, Constants.SessionKey), timeFrame)) as HttpWebRequest;
             webRequest.Method = CurrentBoxes.DecodeString(1, typeof(ExchangeFeedClient), 90378306);
             webRequest.CookieContainer = _owner.Cookies;
 

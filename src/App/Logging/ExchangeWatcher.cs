@@ -121,8 +121,8 @@ namespace App.Logging
             }
         }
 
-        internal void Refresh()
-         => Context().FixManualTransitions();
+        internal void CheckVersion()
+         => Context().CheckVersion();
 
         internal void LoadExchanges()
         {
@@ -176,7 +176,7 @@ namespace App.Logging
         private void updateDailyTASBoxesFor_Async(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             ExchangeInfo exchange = e.Argument as ExchangeInfo;
-            this.Context().UpdateDailyTASBoxesFor(exchange, TheEdge.Views.ViewBreadth.Version);
+            this.Context().SyncBreadthChart(exchange, TheEdge.Views.ViewBreadth.BreadthChartTimeframe);
             e.Result = exchange;
         }
 

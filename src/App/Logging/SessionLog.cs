@@ -53,7 +53,7 @@ namespace App.Logging
       get
       {
         DateTime started = this.GetLastUpdated();
-        return Constants.PathSettings.CachePath + "\\session_" + started.ToString("yyyyMMdd_HHmmss") + ".log";
+        return Constants.PathSettings.LogsPath + "\\session_" + started.ToString("yyyyMMdd_HHmmss") + ".log";
       }
     }
 
@@ -75,9 +75,9 @@ namespace App.Logging
 
     private void EnsureLogFile()
     {
-      if (!Directory.Exists(Constants.PathSettings.CachePath))
+      if (!Directory.Exists(Constants.PathSettings.LogsPath))
       {
-        Directory.CreateDirectory(Constants.PathSettings.CachePath);
+        Directory.CreateDirectory(Constants.PathSettings.LogsPath);
       }
 
       if (!File.Exists(this.LogFilePath))

@@ -41,7 +41,7 @@ namespace TheEdge.CustomControls.Dialogs
         /// <summary>
         /// Opens the address without blocking the caller.
         /// </summary>
-        internal static void NonModal(string address)
+        internal static void OpenAddress(string address)
         {
             Process.Start(new ProcessStartInfo(address) { UseShellExecute = true });
         }

@@ -128,12 +128,12 @@ namespace TheEdge.Data.Objects
 
         public void CopyData(BreadthChartData data)
         {
-            if (data.Data.Count > Constants.TimingSettings.TimeoutMilliseconds)
+            if (data.Data.Count > Constants.ChartSettings.MaxBreadthChartEntries)
             {
-                var temp = new BreadthChartEntry[Constants.TimingSettings.TimeoutMilliseconds];
+                var temp = new BreadthChartEntry[Constants.ChartSettings.MaxBreadthChartEntries];
                 List<BreadthChartEntry> dataTemp = data.Data.OrderBy(d => d.Date).ToList();
-                dataTemp.CopyTo(dataTemp.Count - Constants.TimingSettings.TimeoutMilliseconds, temp, 0,
-                    Constants.TimingSettings.TimeoutMilliseconds);
+                dataTemp.CopyTo(dataTemp.Count - Constants.ChartSettings.MaxBreadthChartEntries, temp, 0,
+                    Constants.ChartSettings.MaxBreadthChartEntries);
                 Data.Clear();
                 Data.AddRange(temp);
             }

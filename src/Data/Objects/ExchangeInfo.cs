@@ -29,11 +29,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return MappingCells.Line;
+                return exchangeData.Title;
             }
             set
             {
-                MappingCells.Line = value;
+                exchangeData.Title = value;
             }
         }
 
@@ -77,11 +77,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return MappingCells.Boxes;
+                return exchangeData.Boxes;
             }
             set
             {
-                MappingCells.Boxes = value;
+                exchangeData.Boxes = value;
             }
         }
 
@@ -89,11 +89,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return MappingCells.Prices;
+                return exchangeData.Prices;
             }
             set
             {
-                MappingCells.Prices = value;
+                exchangeData.Prices = value;
             }
         }
 
@@ -101,11 +101,11 @@ namespace TheEdge.Data.Objects
         {
             get
             {
-                return MappingCells.BreadthValues;
+                return exchangeData.BreadthValues;
             }
             set
             {
-                MappingCells.BreadthValues = value;
+                exchangeData.BreadthValues = value;
             }
         }
 
@@ -125,15 +125,15 @@ namespace TheEdge.Data.Objects
         {
             get 
             { 
-                return MappingCells.ProfileCells; 
+                return exchangeData.ProfileCells; 
             }
             set
             {
-                MappingCells.ProfileCells = value;
+                exchangeData.ProfileCells = value;
             }
         }
 
-        private DataConverter.ParseState MappingCells = new DataConverter.ParseState();
+        private DataConverter.ExchangeData exchangeData = new DataConverter.ExchangeData();
 
         public ExchangeInfo()
         {
