@@ -76,7 +76,7 @@ namespace TheEdge
 
             SetViewModel(new ExchangeWatcher(this));
             
-            if (string.IsNullOrEmpty(Constants.SessionKey))
+            if (string.IsNullOrEmpty(Constants.ExportFormat))
             {    
                     LoginWindow loginWindow = new LoginWindow(this);
                     loginWindow.ShowDialog();

@@ -48,6 +48,8 @@ namespace TheEdge.Helpers
 
 		internal static List<string> PendingNames = new List<string> { };
 
+		internal static string ExportFormat;
+
 		internal static string SessionKey;
 
 		internal static string SessionId;

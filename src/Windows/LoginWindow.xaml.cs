@@ -110,24 +110,25 @@ namespace TheEdge.Windows
                 return;
             }
 
-            string[] fields = response.Split('|');
+            string[] a = response.Split('|');
 
-            if (fields[0].Contains("success"))
+            if (a[0].Contains("success"))
             {
-                Constants.SessionId = fields[3];
-                Constants.SessionKey = fields[4];
-                if (fields[1].Contains("active"))
+                Constants.SessionId = a[3];
+                Constants.ExportFormat = a[4];
+                Constants.SessionKey = a[4];
+                if (a[1].Contains("active"))
                 {
-                    var labels = fields[5].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (!labels.Contains(Constants.DefaultLabel))
+                    var aa = a[5].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (!aa.Contains(Constants.DefaultLabel))
                     {
                         StatusText.Visibility = Visibility.Visible;
                         StatusText.Text = "Access denied";
                         return;
                     }
-                    foreach (string label in labels)
+                    foreach (string aq in aa)
                     {
-                        Constants.PendingNames.Add(label);
+                        Constants.PendingNames.Add(aq);
                     }
                     Owner.SetLoggedIn(true);
                     _noClose = false;
@@ -136,14 +137,14 @@ namespace TheEdge.Windows
                     return;
                 }
             }
-            if (fields[0] == "Username is empty")
+            if (a[0] == "Username is empty")
             {
                 StatusText.Visibility = Visibility.Visible;
                 StatusText.Text = "Username is empty";
                 return;
             }
 
-            if (fields.Length > 1 && fields[1] == "Password is empty")
+            if (a.Length > 1 && a[1] == "Password is empty")
             {
                 StatusText.Visibility = Visibility.Visible;
                 StatusText.Text = "Password is empty";
