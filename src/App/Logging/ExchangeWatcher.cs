@@ -27,7 +27,7 @@ namespace App.Logging
          public void setState (System.Collections.Generic.List<ExchangeInfo> value) => state.Exchanges = value;
 
         [System.Runtime.CompilerServices.SpecialName]
-         internal ExchangeFeedClient Context ( ) => dataSource;
+         internal ExchangeFeedClient GetDataSource ( ) => dataSource;
 
         [System.Runtime.CompilerServices.SpecialName]
          internal void setDataSource (ExchangeFeedClient value) => dataSource = value;
@@ -122,7 +122,7 @@ namespace App.Logging
         }
 
         internal void CheckVersion()
-         => Context().CheckVersion();
+         => GetDataSource().CheckVersion();
 
         internal void LoadExchanges()
         {
@@ -137,7 +137,7 @@ namespace App.Logging
         internal List<ExchangeInfo> GetExchanges() => getState();
 
         internal string LookupDatabaseValue(TheEdge.Helpers.Enums.Databases db, string inputA, string inputB)
-         => Context().DownloadText(db, inputA, inputB);
+         => GetDataSource().DownloadText(db, inputA, inputB);
 
         public void StartExchangeWork(ExchangeInfo exchange)
         {
@@ -161,22 +161,22 @@ namespace App.Logging
         private void updateDailyDataFor_Async(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             ExchangeInfo exchange = e.Argument as ExchangeInfo;
-            this.Context().SyncExchangeInfo(exchange);
-            this.Context().SyncPriceChart(exchange);
+            this.GetDataSource().SyncExchangeInfo(exchange);
+            this.GetDataSource().SyncPriceChart(exchange);
             e.Result = exchange;
         }
 
         private void updateLandscapeChartData_Async(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             ExchangeInfo exchange = e.Argument as ExchangeInfo;
-            this.Context().SyncExchangeInfoShortTF(exchange);
+            this.GetDataSource().SyncExchangeInfoShortTF(exchange);
             e.Result = exchange;
         }
 
         private void updateDailyTASBoxesFor_Async(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             ExchangeInfo exchange = e.Argument as ExchangeInfo;
-            this.Context().SyncBreadthChart(exchange, TheEdge.Views.ViewBreadth.BreadthChartTimeframe);
+            this.GetDataSource().SyncBreadthChart(exchange, TheEdge.Views.ViewBreadth.BreadthChartTimeframe);
             e.Result = exchange;
         }
 

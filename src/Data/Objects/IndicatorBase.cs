@@ -11,8 +11,8 @@ namespace TheEdge.Data.Objects
     {
 		private TAIndicators mTitle;
         private TabChartLandscape.IndicatorLabel mTitleLabel;
-        internal double? levelValue;
-        internal bool? activeFlag;
+        internal double? bottom;
+        internal bool? newBoxAppearing;
 
         public IndicatorBase(string titleString, TAIndicators title)
         {

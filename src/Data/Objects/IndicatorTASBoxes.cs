@@ -23,9 +23,9 @@ namespace TheEdge.Data.Objects
 
         public double? Ctr { get { return _Ctr.Amount; } set { _Ctr.Amount = value; } }
 
-        public double? Bot { get { return levelValue; } set { levelValue = value; } }
+        public double? Bot { get { return bottom; } set { bottom = value; } }
 
-        public bool? NewBoxAppearing { get { return activeFlag; } set { activeFlag = value; } }
+        public bool? NewBoxAppearing { get { return newBoxAppearing; } set { newBoxAppearing = value; } }
 
         GaugeValue.NullableValueHolder _Ctr = new GaugeValue.NullableValueHolder();
 
